@@ -1,0 +1,201 @@
+using UnityEngine;
+using System.Collections;
+
+public class anaT6Code : MonoBehaviour {
+    
+    public GUISkin testGUIskin;
+    private bool allO = false;
+    
+    public Texture2D specIcon;
+    public Texture2D p2Texture;
+    public Texture2D t3Icon;
+    public Texture2D btn2Texture;
+    public string stringOfKeyin;
+    public Texture2D btnTexture;
+    
+    private string soundFile;
+    private string xy1;        
+
+    private pubvar xxx = new pubvar();
+    
+    private int testnum = 6;
+    private int xitembase = 5 * (pubvar.mypicknum - 1);
+    
+    private GUIStyle guiStyle = new GUIStyle();
+    private GUIStyle guiStyle2 = new GUIStyle();
+
+    private bool toggleErrOnly = true;
+    
+    void Start () {
+        pubvar.myScreenW = Screen.width;
+        xxx.AdjScale();
+
+        pubvar.xitem = 1;
+        pubvar.xEnd = false;
+        int xj;
+        for (xj = 1; xj <= pubvar.numWdLearn; xj++) {
+            if (pubvar.mypick.rightwrong[xj + xitembase] == false) {
+                pubvar.xitem = xj;
+                break;
+            }
+        }
+        //-- for check if all are O, show num 01 ---
+        if (xj == pubvar.numWdLearn + 1) {
+            allO = true;
+        }
+        if (allO) {
+            toggleErrOnly = false;
+            pubvar.xitem = 1;
+        }
+        else {
+            toggleErrOnly = true;
+            if(pubvar.xitem < pubvar.numWdLearn) {X6test();}
+        }
+    }
+    
+    void OnApplicationQuit(){Application.CancelQuit();}
+    
+    void Update () {
+
+    }
+    
+    void Awake () {
+
+    }
+    
+    void OnGUI () {
+        int itemNum = pubvar.xitem + xitembase;
+        
+        GUIUtility.ScaleAroundPivot(pubvar.scale, pubvar.pivotPoint);
+
+        GUI.skin = testGUIskin;
+        GUI.skin = testGUIskin;
+        GUI.DrawTexture (new Rect(0,0, pubvar.baseW, pubvar.baseH), p2Texture);        
+        
+        GUI.DrawTexture (new Rect(910, 70, 60, 60), specIcon);        
+        
+        guiStyle.alignment = TextAnchor.MiddleCenter;
+        guiStyle.fontSize = 28;
+        guiStyle.normal.textColor = pubvar.myBlue;    
+        GUI.Label (new Rect(250, 55, 600, 40), pubvar.myTitle + pubvar.StrTable[57] + "\n" + pubvar.myTitle2, guiStyle);
+       
+        GUI.DrawTexture (new Rect(280, 105, 40, 40), t3Icon);
+       
+        guiStyle.fontSize = 36;
+        guiStyle.alignment = TextAnchor.MiddleLeft;
+        GUI.Label (new Rect(330, 105, 550, 40), pubvar.testTitles[6], guiStyle);
+
+        
+        // -- control flags columns---
+        if (GUI.Button (new Rect (pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
+            xxx.ResetAllmyWin(0);
+        }   
+      
+        
+        // -- item lables --
+        pubvar.TheXitem(40, 560, guiStyle);
+        
+        
+        // -- show Errors only --
+        toggleErrOnly = GUI.Toggle (new Rect (pubvar.baseW/2+30, 530, 40, 40), toggleErrOnly, pubvar.StrTable[46], testGUIskin.customStyles[0]);        
+
+        
+	// [0]
+        guiStyle2 = GUI.skin.button;
+        guiStyle2.fontSize = 32;
+        guiStyle2.alignment = TextAnchor.MiddleCenter;        
+        Event iEvent = Event.current; 
+        if(GUI.Button (new Rect (534, 625, 200, 50), btnTexture, guiStyle2) || (iEvent.type == EventType.KeyDown && iEvent.keyCode == KeyCode.F10) )
+            {   
+            soundFile = pubvar.mydic.fn[pubvar.mypick.pwid[itemNum]];
+          	StartCoroutine(PlaySingleSound(soundFile));             
+          }  
+    
+         guiStyle.fontSize = pubvar.dynamicfontsize(pubvar.xtarget);
+        guiStyle.normal.textColor = pubvar.mycolor3;
+        guiStyle.alignment = TextAnchor.UpperLeft;
+        GUI.Label(new Rect (40, 160, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle);
+   
+        guiStyle.normal.textColor = pubvar.mycolor6;       
+        guiStyle.fontSize = 36;
+        guiStyle.wordWrap = false;
+        GUI.Label(new Rect (35, 300, 20, 40), "1.", guiStyle);
+        if(GUI.Button(new Rect (65, 300, pubvar.baseW-170, 40), btnTexture)){
+            soundFile = pubvar.xoopt1;
+      	StartCoroutine(PlaySingleSound(soundFile));                         
+        }
+        GUI.Label(new Rect (35, 345, 20, 40), "2.", guiStyle);
+        if(GUI.Button(new Rect (65, 345, pubvar.baseW-170, 40), btnTexture)){
+            soundFile = pubvar.xoopt2;
+      	StartCoroutine(PlaySingleSound(soundFile));                         
+        }
+        GUI.Label(new Rect (35, 390, 20, 40), "3.", guiStyle);
+        if(GUI.Button(new Rect (65, 390, pubvar.baseW-170, 40), btnTexture)){
+            soundFile = pubvar.xoopt3;
+      	StartCoroutine(PlaySingleSound(soundFile));                         
+        }
+        GUI.Label(new Rect (35, 435, 20, 40), "4.", guiStyle);
+        if(GUI.Button(new Rect (65, 435, pubvar.baseW-170, 40), btnTexture)){
+            soundFile = pubvar.xoopt4;
+      	StartCoroutine(PlaySingleSound(soundFile));                         
+
+        }
+    
+    
+        pubvar.rightAndwrong(40, 490, testnum, itemNum, guiStyle);
+
+        // -- evaluation window --
+        xxx.myDrawWin();
+       
+        guiStyle2 = GUI.skin.button;
+        guiStyle2.fontSize = 32;
+        guiStyle2.alignment = TextAnchor.MiddleCenter;  
+   
+   
+        xy1 = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
+        if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), xy1, guiStyle2)) { 
+            xxx.moveNxtPre(-1, toggleErrOnly, xitembase);
+            if (pubvar.xitem > 1) {
+                pubvar.xitem--;
+                X6test();                
+            }
+        }
+        
+        xy1 = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
+        if (pubvar.mypick.youranswer[itemNum+1] != null || pubvar.xitem == pubvar.numWdLearn) {
+            if (GUI.Button (new Rect (290, 625, 200, 50), xy1, guiStyle2)) {
+                xxx.moveNxtPre(1, toggleErrOnly, xitembase);
+                if (pubvar.xitem < pubvar.numWdLearn) {
+                    pubvar.xitem++;
+                    X6test();
+                }
+            }
+        }
+               
+        if (GUI.Button (new Rect (779, 625, 200, 50), pubvar.StrTable[0], guiStyle2)) {
+            Application.LoadLevel("anasel");           
+        }    
+
+        pubvar.LowTitle2(guiStyle);
+    }
+    
+    void X6test() {
+        int itemNum = pubvar.xitem + xitembase;
+        
+        pubvar.xtarget = pubvar.mydic.engword[pubvar.mypick.pwid[itemNum]];
+        pubvar.xoopt1 = pubvar.mypick.myopt1[itemNum];
+        pubvar.xoopt2 = pubvar.mypick.myopt2[itemNum];
+        pubvar.xoopt3 = pubvar.mypick.myopt3[itemNum];
+        pubvar.xoopt4 = pubvar.mypick.myopt4[itemNum];
+          
+    }
+
+    IEnumerator PlaySingleSound(string ysoundFile) {
+        AudioSource yaudio = GetComponent<AudioSource>();
+        yaudio = (AudioSource)this.gameObject.AddComponent("AudioSource");
+        yaudio.clip = (AudioClip)Resources.Load("voices/"+ysoundFile); 
+        yaudio.Play();
+        yield return new WaitForSeconds(yaudio.clip.length);
+        Destroy(yaudio);
+    }
+ }
