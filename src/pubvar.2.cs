@@ -82,6 +82,43 @@ public partial class pubvar {
         mydic.preferitems[d] = mydic2.preferitems[s];
     }
     /// <summary>
+    /// Reads the word list, one word a line with n tab-separated fields (wid, rankx, engword,
+    /// chnword, fn, avoiditems, preferitems), into mydic2 from slot 1; shorter lines are skipped.
+    /// Then copies the words whose level rankx is ticked in RanktoggleTxt into mydic from slot 1,
+    /// and sets myint to the slots in use, slot 0 included.
+    /// </summary>
+    public void initMydic(int n)
+    {
+        TextAsset vocabulary = (TextAsset)Resources.Load("vocabulary");
+        int s = 0;
+        foreach (string line in vocabulary.text.Split('\n'))
+        {
+            string[] f = line.TrimEnd('\r').Split('\t');
+            if (f.Length < n)
+            {
+                continue;
+            }
+            s++;
+            mydic2.wid[s] = int.Parse(f[0]);
+            mydic2.rankx[s] = int.Parse(f[1]);
+            mydic2.engword[s] = f[2];
+            mydic2.chnword[s] = f[3];
+            mydic2.fn[s] = f[4];
+            mydic2.avoiditems[s] = f[5];
+            mydic2.preferitems[s] = f[6];
+        }
+        int d = 0;
+        for (int x = 1; x <= s; x++)
+        {
+            if (RanktoggleTxt[mydic2.rankx[x]])
+            {
+                d++;
+                copyDict2Dict(x, d);
+            }
+        }
+        myint = d + 1;
+    }
+    /// <summary>
     /// Longer text gets a smaller font, and null counts as short. For example, 50 characters give
     /// 28 and 240 or more give 14.
     /// </summary>
