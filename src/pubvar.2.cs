@@ -34,7 +34,7 @@ public partial class pubvar {
         }
     }
     /// <summary>
-    /// Parallel arrays of asked items. InitMyPick clears 6 * mypicknum entries, so the arrays hold
+    /// Parallel arrays of asked items, made with 6 * mypicknum entries, so the arrays hold
     /// six blocks, and moveNxtPre adds xitembase to an item number to reach its block.
     /// </summary>
     public struct pickeditems
@@ -459,7 +459,7 @@ public partial class pubvar {
     /// </summary>
     public void InitMyPick()
     {
-        for (int i = 0; i < 6 * mypicknum; i++)
+        for (int i = 0; i < mypick.tx.Length; i++)
         {
             mypick.tx[i] = 0;
             mypick.pwid[i] = 0;
