@@ -16,9 +16,10 @@ public class HelperTests
         try
         {
             var canvas = new GameObject();
-            canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1024, 768);
+            CanvasScaler scaler = canvas.AddComponent<CanvasScaler>();
+            scaler.referenceResolution = new Vector2(1024, 768);
             canvas.AddComponent<canvasCode>();
-            Assert.Equal(match, canvas.GetComponent<CanvasScaler>().matchWidthOrHeight);
+            Assert.Equal(match, scaler.matchWidthOrHeight);
         }
         finally
         {

@@ -45,7 +45,7 @@ namespace UnityEngine
         public Component AddComponent(string className) =>
             Attach((Component)Activator.CreateInstance(Type.GetType("UnityEngine." + className)));
 
-        public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
+        internal T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
         internal Component Attach(Component c)
         {
