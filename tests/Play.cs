@@ -46,15 +46,7 @@ static class Play
         Frame();
     }
 
-    /// <summary>
-    /// A frame with the input, then one without, whose controls the next input names: the first
-    /// may have changed the scene or what is drawn.
-    /// </summary>
-    public static void Frame(float seconds = 0.02f)
-    {
-        Host.Frame(seconds);
-        Host.Frame(0);
-    }
+    public static void Frame(float seconds = 0.02f) => Host.Step(seconds);
 
     public static void Click(string caption)
     {

@@ -59,10 +59,7 @@ static class Player
         try
         {
             command();
-            Host.Frame((float)clock.Elapsed.TotalSeconds);
-            // The frame with the input may have changed the scene or what is drawn: the list
-            // printed, which the next input names, is that of a frame after it.
-            Host.Frame(0);
+            Host.Step((float)clock.Elapsed.TotalSeconds);
         }
         catch (Exception e)
         {

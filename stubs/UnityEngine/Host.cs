@@ -109,6 +109,16 @@ namespace UnityEngine.SceneManagement
             if (pending != null) Load(pending);
         }
 
+        /// <summary>
+        /// A frame with the input, then one without, whose controls the next input names: the
+        /// first may have changed the scene or what is drawn.
+        /// </summary>
+        public static void Step(float seconds)
+        {
+            Frame(seconds);
+            Frame(0);
+        }
+
         internal static void Add(GameObject o) => objects.Add(o);
 
         internal static Control Add(string kind, string caption, string state)
