@@ -97,7 +97,7 @@ namespace UnityEngine.SceneManagement
             foreach (MonoBehaviour b in Behaviours()) Call(b, "Update");
             foreach (Routine r in routines.ToList())
             {
-                if (routines.Contains(r) && r.frame < frame && r.at <= clock) Step(r);
+                if (routines.Contains(r) && r.frame < frame && r.at <= clock) Resume(r);
             }
             Event.current = key == null ? new Event() : new Event { type = EventType.KeyDown, keyCode = key.Value };
             Controls.Clear();
@@ -141,7 +141,7 @@ namespace UnityEngine.SceneManagement
         {
             var r = new Routine { owner = owner, body = body };
             routines.Add(r);
-            Step(r);
+            Resume(r);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
@@ -160,7 +160,7 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>Runs to the next yield: WaitForSeconds waits on the clock, anything else a frame.</summary>
-        static void Step(Routine r)
+        static void Resume(Routine r)
         {
             if (!r.body.MoveNext())
             {
