@@ -163,6 +163,7 @@ public class PKSceneCode : MonoBehaviour
 	
 	private void modifyoxs()
 	{
+	    StopAllCoroutines();
 	    if (xxx.GenItems(true, 1))
 		{
 	    	StartCoroutine(XPKtest());

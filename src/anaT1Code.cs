@@ -38,9 +38,10 @@ public class anaT1Code : MonoBehaviour {
         if(allO){ 
             toggleErrOnly = false;
             pubvar.xitem = 1;
+            X1test();
         }else { 
             toggleErrOnly = true;
-            if(pubvar.xitem<pubvar.numWdLearn)X1test();
+            X1test();
         }
    }
     void OnApplicationQuit() {

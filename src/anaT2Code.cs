@@ -37,9 +37,10 @@ public class anaT2Code : MonoBehaviour {
         if(allO){ 
             toggleErrOnly = false;
             pubvar.xitem = 1;
+            X2test();
         }else { 
             toggleErrOnly = true;
-            if(pubvar.xitem<pubvar.numWdLearn)X2test();
+            X2test();
         }
    }
     void OnApplicationQuit() {

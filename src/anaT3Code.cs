@@ -37,9 +37,10 @@ public class anaT3Code : MonoBehaviour {
         if(allO){ 
             toggleErrOnly = false;
             pubvar.xitem = 1;
+            X3test();
         }else { 
             toggleErrOnly = true;
-            if(pubvar.xitem<pubvar.numWdLearn)X3test();
+            X3test();
         }
    }
     void OnApplicationQuit() {

@@ -46,10 +46,11 @@ public class anaT5Code : MonoBehaviour {
         if (allO) {
             toggleErrOnly = false;
             pubvar.xitem = 1;
+            X5test();
         }
         else {
             toggleErrOnly = true;
-            if(pubvar.xitem < pubvar.numWdLearn) {X5test();}
+            X5test();
         }
     }
  

@@ -46,10 +46,11 @@ public class anaT6Code : MonoBehaviour {
         if (allO) {
             toggleErrOnly = false;
             pubvar.xitem = 1;
+            X6test();
         }
         else {
             toggleErrOnly = true;
-            if(pubvar.xitem < pubvar.numWdLearn) {X6test();}
+            X6test();
         }
     }
     

@@ -35,6 +35,26 @@ public class DrillAndReviewTests
     }
 
     [Fact]
+    public void PkAnswerEndsThePreviousWordsPrompts()
+    {
+        Play.Load("selecttestScene");
+        pubvar.PKAuth = "p";
+        Play.Frame();
+        Play.Click(pubvar.testTitles[0] + pubvar.StrTable[152]);
+        try
+        {
+            int before = Host.Played.Count;
+            Play.Click("O" + pubvar.StrTable[54]);
+            for (int s = 0; s < 6; s++) Play.Frame(1);
+            Assert.Single(Host.Played.Skip(before), "plsAnswer");
+        }
+        finally
+        {
+            pubvar.mypicknum = 101;
+        }
+    }
+
+    [Fact]
     public void Test1ReviewShowsOnlyTheWrongItems()
     {
         Play.StartTests(1);
@@ -65,5 +85,31 @@ public class DrillAndReviewTests
         Play.Load("anaT2Code");
         Assert.All(options, o => Assert.True(Play.Shows(o)));
         Assert.True(Play.Shows(pubvar.StrTable[50] + "<color=blue>" + right + "</color>, " + pubvar.StrTable[51] + "<color=red>" + wrong + "</color>"));
+    }
+
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(5)]
+    [InlineData(6)]
+    public void ReviewOfAllRightOrOnlyLastWrongOpensAtItsItem(int test)
+    {
+        foreach (bool lastWrong in new[] { false, true })
+        {
+            Play.StartTests(test);
+            for (int i = 1; i <= 100; i++)
+            {
+                bool right = !lastWrong || i < 100;
+                if (test == 1) Play.Answer1(right ? pubvar.xoopt1 : "#");
+                else Play.Choose(right ? pubvar.myoptions[5] : Play.WrongOption);
+            }
+            pubvar.xtarget = pubvar.xoopt1 = string.Empty; // what an earlier screen may have left
+            Play.Load("anaT" + test + "Code");
+            int item = (test - 1) * 100 + (lastWrong ? 100 : 1);
+            Assert.Equal((test == 1 || test == 5 ? pubvar.mydic.chnword : pubvar.mydic.engword)[pubvar.mypick.pwid[item]], pubvar.xtarget);
+            if (test > 1) Assert.Equal(pubvar.mypick.myopt1[item], pubvar.xoopt1);
+        }
     }
 }
