@@ -284,8 +284,8 @@ public partial class pubvar : MonoBehaviour
     public static Vector2 scale;
     public static Vector2 pivotPoint;
 
-    public static string serverBaseAddr = "http://www.vqtest-tw.example";
-    public static string serverBaseAddrSC = "http://www.vqtest-cn.example/site2";
+    public static string serverBaseAddr = "https://www.vqtest-tw.example";
+    public static string serverBaseAddrSC = "https://www.vqtest-cn.example/site2";
     public static string HelpBaseAddr = "http://www2.vqtest-world.example/directions/VQC_directions2-cht.php";
     public static string HelpBaseAddrSC = "http://www2.vqtest-world.example/directions/VQC_directions2-chs.php";
     public static string serverAddr = serverBaseAddr+"/VQScore010";

@@ -101,7 +101,7 @@ public class selecttest : MonoBehaviour {
         }
         else
         {
-            if (GUI.Button(new Rect(pubvar.myScreenW / 4, 170, pubvar.myScreenW / 2, 50), pubvar.testTitles[0] + pubvar.StrTable[152], guiSty3))
+            if (GUI.Button(new Rect(pubvar.baseW / 4, 170, pubvar.baseW / 2, 50), pubvar.testTitles[0] + pubvar.StrTable[152], guiSty3))
             {
                 xxx.initMydic(7);
                 Application.LoadLevel("PKScene");
