@@ -164,6 +164,7 @@ public class PKSceneCode : MonoBehaviour
 	private void modifyoxs()
 	{
 	    StopAllCoroutines();
+	    foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
 	    if (xxx.GenItems(true, 1))
 		{
 	    	StartCoroutine(XPKtest());

@@ -150,6 +150,7 @@ public class t1SceneCode : MonoBehaviour {
 	
 	void modifyoxs(int tt, int x1, string y1){
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
 		if (pubvar.mydic.engword[pubvar.myoptions[0]] == y1){
 			pubvar.oxs[0,tt]++;
 			pubvar.mypick.rightwrong[pubvar.xitem]=true;

@@ -169,6 +169,7 @@ public class t2SceneCode : MonoBehaviour {
 	void modifyoxs(int tt, int x1, string y1){
 		int xd = pubvar.xitem + xitembase;
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
 		if (pubvar.myoptions [0] == pubvar.myoptions [x1]) {
 			pubvar.oxs [0, tt]++;
 			pubvar.mypick.rightwrong [xd] = true;

@@ -214,6 +214,7 @@ public class t3SceneCode : MonoBehaviour {
 		
 		// Ends any pending PlaySingleSound wait before the next item starts its own.
 		StopAllCoroutines();
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
 		// An answer is right when the chosen option carries the target's word id. The shown text
 		// is not compared.
 		if (pubvar.myoptions [0] == pubvar.myoptions [x1]) {

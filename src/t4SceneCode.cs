@@ -240,6 +240,7 @@ public class t4SceneCode : MonoBehaviour {
 		int xpt = pubvar.xitem + xitembase;
 
 		StopAllCoroutines();		
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
 		// Judged by word id, not by the displayed spelling.
 		if (pubvar.myoptions[0] == pubvar.myoptions[x1] ) {
 			pubvar.oxs [0,tt]++;

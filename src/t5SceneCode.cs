@@ -272,6 +272,7 @@ public class t5SceneCode : MonoBehaviour
 		// Playback stops before the repaint, so a running Play4Sound cannot put a speaker icon on
 		// the next question's buttons after they are reset.
 		StopAllCoroutines();  //   先終止播聲音
+		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
 		
 		rePaintBtn();
 			// The answer is right when the chosen option holds the same dictionary index as the

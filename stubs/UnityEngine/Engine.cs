@@ -25,6 +25,8 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
+
+        public T[] GetComponents<T>() where T : Component => gameObject.components.OfType<T>().ToArray();
     }
 
     public class MonoBehaviour : Component
