@@ -18,35 +18,18 @@ public class DrillAndReviewTests
             Assert.True(Play.Shows(pubvar.mydic.chnword[pubvar.myoptions[0]]));
             Play.Frame(2);
             Assert.Equal(new[] { "voices/" + first, "voices/" + first }, Host.Played.TakeLast(2));
+            int played = Host.Played.Count;
             Play.Click("O" + pubvar.StrTable[54]);
             Assert.NotEqual(first, pubvar.xoopt1);
             Assert.True(Play.Shows(pubvar.StrTable[146] + 2 + pubvar.StrTable[40] + pubvar.StrTable[147] + 1));
+            for (int s = 0; s < 6; s++) Play.Frame(1);
+            Assert.Single(Host.Played.Skip(played), "plsAnswer"); // the first word's prompts ended with it
             Play.Click("X" + pubvar.StrTable[54]);
             Assert.True(Play.Shows(pubvar.StrTable[147] + 0 + pubvar.StrTable[148]));
             Play.Click(pubvar.StrTable[144]);
             Assert.True(Play.Shows(pubvar.xoopt1));
             Play.Click(pubvar.StrTable[41]);
             Assert.Equal("selecttestScene", Host.Scene);
-        }
-        finally
-        {
-            pubvar.mypicknum = 101;
-        }
-    }
-
-    [Fact]
-    public void PkAnswerEndsThePreviousWordsPrompts()
-    {
-        Play.Load("selecttestScene");
-        pubvar.PKAuth = "p";
-        Play.Frame();
-        Play.Click(pubvar.testTitles[0] + pubvar.StrTable[152]);
-        try
-        {
-            int before = Host.Played.Count;
-            Play.Click("O" + pubvar.StrTable[54]);
-            for (int s = 0; s < 6; s++) Play.Frame(1);
-            Assert.Single(Host.Played.Skip(before), "plsAnswer");
         }
         finally
         {
