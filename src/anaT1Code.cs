@@ -38,11 +38,10 @@ public class anaT1Code : MonoBehaviour {
         if(allO){ 
             toggleErrOnly = false;
             pubvar.xitem = 1;
-            X1test();
         }else { 
             toggleErrOnly = true;
-            X1test();
         }
+        X1test();
    }
     void OnApplicationQuit() {
         Application.CancelQuit(); // 取消程式結束

@@ -37,11 +37,10 @@ public class anaT2Code : MonoBehaviour {
         if(allO){ 
             toggleErrOnly = false;
             pubvar.xitem = 1;
-            X2test();
         }else { 
             toggleErrOnly = true;
-            X2test();
         }
+        X2test();
    }
     void OnApplicationQuit() {
         Application.CancelQuit(); // 取消程式結束

@@ -37,11 +37,10 @@ public class anaT3Code : MonoBehaviour {
         if(allO){ 
             toggleErrOnly = false;
             pubvar.xitem = 1;
-            X3test();
         }else { 
             toggleErrOnly = true;
-            X3test();
         }
+        X3test();
    }
     void OnApplicationQuit() {
         Application.CancelQuit(); // 取消程式結束

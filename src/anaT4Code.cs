@@ -49,12 +49,11 @@ public class anaT4Code : MonoBehaviour {
         if (allO) {
             toggleErrOnly = false;
             pubvar.xitem = 1;
-            X4test();
         }
         else {
             toggleErrOnly = true;
-            X4test();
         }
+        X4test();
     }
 
     void OnApplicationQuit(){Application.CancelQuit();}

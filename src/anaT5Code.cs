@@ -46,12 +46,11 @@ public class anaT5Code : MonoBehaviour {
         if (allO) {
             toggleErrOnly = false;
             pubvar.xitem = 1;
-            X5test();
         }
         else {
             toggleErrOnly = true;
-            X5test();
         }
+        X5test();
     }
  
     void OnApplicationQuit(){Application.CancelQuit();}   

@@ -46,12 +46,11 @@ public class anaT6Code : MonoBehaviour {
         if (allO) {
             toggleErrOnly = false;
             pubvar.xitem = 1;
-            X6test();
         }
         else {
             toggleErrOnly = true;
-            X6test();
         }
+        X6test();
     }
     
     void OnApplicationQuit(){Application.CancelQuit();}
