@@ -94,7 +94,7 @@ public class PKSceneCode : MonoBehaviour
 		guiStyle2.fontSize = 60;
 		guiStyle2.alignment = TextAnchor.MiddleLeft;
 		Event e = Event.current;
-		if ((e.type == EventType.keyDown) && ((int)e.keyCode == 291))
+		if ((e.type == EventType.keyDown) && (e.keyCode == KeyCode.F10))
         {
         	StartCoroutine(PlaySingleSound(0));
         }

@@ -90,7 +90,7 @@ public class t3SceneCode : MonoBehaviour {
 		Event e = Event.current;
 		// A KeyDown event counts as a press as well as a click, so the word can be replayed from
 		// the keyboard.
-		if (GUI.Button (new Rect (100, 202, 300, 80), btnTexture) || (e.type == EventType.KeyDown && (int)e.keyCode == 291)) {
+		if (GUI.Button (new Rect (100, 202, 300, 80), btnTexture) || (e.type == EventType.KeyDown && e.keyCode == KeyCode.F10)) {
 			StartCoroutine (PlaySingleSound(0));
 		}
 
@@ -120,28 +120,28 @@ public class t3SceneCode : MonoBehaviour {
 		// 1.  
 		GUI.Label(new Rect(35,300 +0*45, 65, 40), "1.", guiStyle);
 		// Answers are ignored once xEnd is set, whether by timeout or by the last item.
-		if (GUI.Button(new Rect(65, 300, pubvar.baseW-170, 40), pubvar.xoopt1, testGUIskin.customStyles[1]) || (e.type == EventType.KeyDown && (e.keyCode == KeyCode.Alpha1 || (int)e.keyCode == 257))) {
+		if (GUI.Button(new Rect(65, 300, pubvar.baseW-170, 40), pubvar.xoopt1, testGUIskin.customStyles[1]) || (e.type == EventType.KeyDown && (e.keyCode == KeyCode.Alpha1 || e.keyCode == KeyCode.Keypad1))) {
 			if (pubvar.xEnd == false) {
 				modifyoxs(testnum, 1, (pubvar.xoopt1) );
 			}
 		}
 		
 		GUI.Label(new Rect(35,300 +1*45, 65, 40), "2.", guiStyle);
-		if (GUI.Button(new Rect(65, 300+ 1*45, pubvar.baseW-170, 40), pubvar.xoopt2, testGUIskin.customStyles[1]) || (e.type == EventType.KeyDown && (e.keyCode == KeyCode.Alpha2 || (int)e.keyCode == 258))) {
+		if (GUI.Button(new Rect(65, 300+ 1*45, pubvar.baseW-170, 40), pubvar.xoopt2, testGUIskin.customStyles[1]) || (e.type == EventType.KeyDown && (e.keyCode == KeyCode.Alpha2 || e.keyCode == KeyCode.Keypad2))) {
 			if (pubvar.xEnd == false) {
 				modifyoxs(testnum, 2, (pubvar.xoopt2) );
 			}
 		}
 		
 		GUI.Label(new Rect(35,300 +2*45, 65, 40), "3.", guiStyle);
-		if (GUI.Button(new Rect(65, 300+ 2*45, pubvar.baseW-170, 40), pubvar.xoopt3, testGUIskin.customStyles[1]) || (e.type == EventType.KeyDown && (e.keyCode == KeyCode.Alpha3 || (int)e.keyCode == 259))) {
+		if (GUI.Button(new Rect(65, 300+ 2*45, pubvar.baseW-170, 40), pubvar.xoopt3, testGUIskin.customStyles[1]) || (e.type == EventType.KeyDown && (e.keyCode == KeyCode.Alpha3 || e.keyCode == KeyCode.Keypad3))) {
 			if (pubvar.xEnd == false) {
 				modifyoxs(testnum, 3, (pubvar.xoopt3) );
 			}
 		}
 		
 		GUI.Label(new Rect(35,300 +3*45, 65, 40), "4.", guiStyle);
-		if (GUI.Button(new Rect(65, 300+ 3*45, pubvar.baseW-170, 40), pubvar.xoopt4, testGUIskin.customStyles[1]) || (e.type == EventType.KeyDown && (e.keyCode == KeyCode.Alpha4 || (int)e.keyCode == 260))) {
+		if (GUI.Button(new Rect(65, 300+ 3*45, pubvar.baseW-170, 40), pubvar.xoopt4, testGUIskin.customStyles[1]) || (e.type == EventType.KeyDown && (e.keyCode == KeyCode.Alpha4 || e.keyCode == KeyCode.Keypad4))) {
 			if (pubvar.xEnd == false) {
 				modifyoxs(testnum, 4, (pubvar.xoopt4) );
 			}
