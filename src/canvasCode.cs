@@ -13,9 +13,9 @@ public class canvasCode : MonoBehaviour {
         
         
         UnityEngine.UI.CanvasScaler scaler = GetComponent<UnityEngine.UI.CanvasScaler>();
-        float scaleHeight = Screen.width / scaler.referenceResolution.x;
-        float scaleWidth = Screen.height / scaler.referenceResolution.y;
-        scaler.matchWidthOrHeight = scaleHeight > scaleWidth ? 1 : 0;
+        float scaleWidth = Screen.width / scaler.referenceResolution.x;
+        float scaleHeight = Screen.height / scaler.referenceResolution.y;
+        scaler.matchWidthOrHeight = scaleWidth > scaleHeight ? 1 : 0;
         
     }
     

@@ -298,13 +298,13 @@ public partial class pubvar : MonoBehaviour
     public static string getLastScoreURL = serverBaseAddr + "/testing/getLastScore.php";
     public static string SetUserAgreeURL = serverBaseAddr + "/testing/SetUserAgree.php";
 
-    public static Color myBlue = new Color32((byte)7, (byte)84, (byte)112, (byte)255);
-    public static Color mycolor2 = new Color32((byte)1, (byte)121, (byte)209, (byte)255);
-    public static Color mycolor3 = new Color32((byte)2, (byte)2, (byte)2, (byte)255);
-    public static Color mycolor4 = new Color32((byte)82, (byte)82, (byte)82, (byte)255);
-    public static Color mycolor5 = new Color32((byte)163, (byte)54, (byte)0, (byte)255);
-    public static Color mycolor6 = new Color32((byte)7, (byte)7, (byte)7, (byte)255);
-    public static Color mycolor7 = new Color32((byte)170, (byte)227, (byte)227, (byte)255);
+    public static Color myBlue = new Color32(7, 84, 112, 255);
+    public static Color mycolor2 = new Color32(1, 121, 209, 255);
+    public static Color mycolor3 = new Color32(2, 2, 2, 255);
+    public static Color mycolor4 = new Color32(82, 82, 82, 255);
+    public static Color mycolor5 = new Color32(163, 54, 0, 255);
+    public static Color mycolor6 = new Color32(7, 7, 7, 255);
+    public static Color mycolor7 = new Color32(170, 227, 227, 255);
 
     public static string WebStoreAddr = "http://www.pcstore.com.tw/examplestore/";
     public static string WebVideoAddr = @"https://www.youtube.com/results?search_query=example+vocabulary+course";
