@@ -177,8 +177,7 @@ public class PKSceneCode : MonoBehaviour
 	
     private IEnumerator PlaySingleSound(int whx)
     {
-    	AudioSource yaudio = GetComponent<AudioSource>();
-    	yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+    	AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 		string soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
     	yaudio.clip = (AudioClip) Resources.Load("voices/" + soundFile);
 		yaudio.Play();
@@ -188,8 +187,7 @@ public class PKSceneCode : MonoBehaviour
     
     private IEnumerator PlayOtherSound(string fnx)
     {
-    	AudioSource yaudio = GetComponent<AudioSource>();
-    	yaudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+    	AudioSource yaudio = gameObject.AddComponent<AudioSource>();
     	yaudio.clip = (AudioClip) Resources.Load(fnx);
 		yaudio.Play();
 		yield return new WaitForSeconds(yaudio.clip.length);

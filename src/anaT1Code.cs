@@ -126,8 +126,7 @@ public class anaT1Code : MonoBehaviour {
      }
      private  IEnumerator PlaySingleSound(string ysoundFile)
      {
-        AudioSource yaudio = GetComponent<AudioSource>();
-        yaudio = (AudioSource)gameObject.AddComponent("AudioSource");
+        AudioSource yaudio = gameObject.AddComponent<AudioSource>();
         yaudio.clip = (AudioClip)Resources.Load("voices/" + ysoundFile);
         yaudio.Play();
         yield return new WaitForSeconds(yaudio.clip.length);

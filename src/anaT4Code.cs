@@ -207,8 +207,7 @@ public class anaT4Code : MonoBehaviour {
     }
 
     IEnumerator PlaySingleSound(string ysoundFile) {
-        AudioSource yaudio = GetComponent<AudioSource>();
-        yaudio = (AudioSource)this.gameObject.AddComponent("AudioSource");
+        AudioSource yaudio = gameObject.AddComponent<AudioSource>();
         yaudio.clip = (AudioClip)Resources.Load("voices/"+ysoundFile); 
         yaudio.Play();
         yield return new WaitForSeconds(yaudio.clip.length);

@@ -187,8 +187,7 @@ public class anaT5Code : MonoBehaviour {
     }
     
     IEnumerator PlaySingleSound(string ysoundFile) {
-        AudioSource yaudio = GetComponent<AudioSource>();
-        yaudio = (AudioSource)this.gameObject.AddComponent("AudioSource");
+        AudioSource yaudio = gameObject.AddComponent<AudioSource>();
         yaudio.clip = (AudioClip)Resources.Load("voices/"+ysoundFile); 
         yaudio.Play();
         yield return new WaitForSeconds(yaudio.clip.length);

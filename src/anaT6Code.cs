@@ -191,8 +191,7 @@ public class anaT6Code : MonoBehaviour {
     }
 
     IEnumerator PlaySingleSound(string ysoundFile) {
-        AudioSource yaudio = GetComponent<AudioSource>();
-        yaudio = (AudioSource)this.gameObject.AddComponent("AudioSource");
+        AudioSource yaudio = gameObject.AddComponent<AudioSource>();
         yaudio.clip = (AudioClip)Resources.Load("voices/"+ysoundFile); 
         yaudio.Play();
         yield return new WaitForSeconds(yaudio.clip.length);

@@ -167,8 +167,7 @@ public class t1SceneCode : MonoBehaviour {
 	}
 
 	private IEnumerator PlaySingleSound(int whx) {
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio = gameObject.AddComponent<AudioSource>();
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 		string soundFile = pubvar.mydic.fn [pubvar.myoptions [whx]];
 		yaudio.clip = (AudioClip)Resources.Load ("voices/" + soundFile);
 		yaudio.Play();

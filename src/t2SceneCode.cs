@@ -189,8 +189,7 @@ public class t2SceneCode : MonoBehaviour {
 	}
 
 	private IEnumerator PlaySingleSound(int whx) {
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio = gameObject.AddComponent<AudioSource>();
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 		string soundFile = pubvar.mydic.fn [pubvar.myoptions [whx]];
 		yaudio.clip = (AudioClip)Resources.Load ("voices/" + soundFile);
 		yaudio.Play();

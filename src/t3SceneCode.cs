@@ -240,8 +240,7 @@ public class t3SceneCode : MonoBehaviour {
 	/// Resources/voices/&lt;fn&gt;, and the source is destroyed once the clip length has elapsed.
 	/// </summary>
 	IEnumerator PlaySingleSound(int whx){
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio =  (AudioSource)gameObject.AddComponent("AudioSource");
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 		string soundFile;
 		soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
 		yaudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);

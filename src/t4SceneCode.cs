@@ -260,8 +260,7 @@ public class t4SceneCode : MonoBehaviour {
 	
 	} //end
 	IEnumerator PlaySingleSound(int whx){
-		AudioSource yaudio = GetComponent<AudioSource>();
-		yaudio =  (AudioSource)gameObject.AddComponent("AudioSource");
+		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 		string soundFile;
 		soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
 		yaudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);

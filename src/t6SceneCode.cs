@@ -296,8 +296,7 @@ public class t6SceneCode : MonoBehaviour
 	
 //英文單字播聲音  四連播
 IEnumerator Play4Sound(){
-	AudioSource yaudio =GetComponent<AudioSource>();
-	yaudio=(AudioSource)gameObject.AddComponent("AudioSource");
+	AudioSource yaudio=gameObject.AddComponent<AudioSource>();
 	int j=1;
 	while (j<=4){
 		string soundFile=pubvar.mydic.fn[pubvar.myoptions[j]];//四個連放		
@@ -333,10 +332,9 @@ IEnumerator Play4Sound(){
 //英文單字播聲音  單播
 IEnumerator PlaySingleSound(int whx){
 			string soundFile=pubvar.mydic.fn[pubvar.myoptions[whx]];
-			AudioSource yaudio =GetComponent<AudioSource>();
 			// A fresh AudioSource per press lets a single replay sound over the four-clip
 			// sequence. It is removed when its clip ends.
-			yaudio=(AudioSource)gameObject.AddComponent("AudioSource");
+			AudioSource yaudio=gameObject.AddComponent<AudioSource>();
 			yaudio.clip = (AudioClip)Resources.Load("voices"+"/"+soundFile);
 			yaudio.Play();
 			yield return new WaitForSeconds(yaudio.clip.length);	

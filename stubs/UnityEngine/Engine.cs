@@ -44,9 +44,6 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new() => (T)Attach(new T());
 
-        public Component AddComponent(string className) =>
-            Attach((Component)Activator.CreateInstance(Type.GetType("UnityEngine." + className)));
-
         internal T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
         internal Component Attach(Component c)
