@@ -11,7 +11,7 @@ public class PKSceneCode : MonoBehaviour
 	public Texture2D btnTexture;
 	
 	
-	private pubvar xxx = new pubvar();
+	private pubvar helper = new pubvar();
 	private HHFtimer myTimer = new HHFtimer();
 	private string xy1;
 	private string xy2;
@@ -24,7 +24,7 @@ public class PKSceneCode : MonoBehaviour
 	void Start()
 	{
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale();
+		helper.AdjScale();
 		
 		pubvar.xitem = 0;
 		
@@ -33,7 +33,7 @@ public class PKSceneCode : MonoBehaviour
 		pubvar.oxs[2, testnum] = 0;
 		pubvar.xEnd = false;
 		
-		if (xxx.GenItems(true, 1)) StartCoroutine(XPKtest());
+		if (helper.GenItems(true, 1)) StartCoroutine(XPKtest());
 		pubvar.timeRemaining = 18;
 		pubvar.mypicknum = 2000;
 		pubvar.MyMsgBox = true;
@@ -83,7 +83,7 @@ public class PKSceneCode : MonoBehaviour
 		guiStyle.wordWrap = false;
 		if (GUI.Button(new Rect(pubvar.baseW - 130, 5, 120, 40), pubvar.StrTable[140]))
 		{
-			xxx.ResetAllmyWin(0);
+			helper.ResetAllmyWin(0);
 		}
 		
 		guiStyle.fontSize = 48;
@@ -127,7 +127,7 @@ public class PKSceneCode : MonoBehaviour
 		
 		if (!pubvar.xEnd) xy2 = pubvar.StrTable[41];
 		
-		xxx.myDrawWin();
+		helper.myDrawWin();
 		if (GUI.Button(new Rect(5, 640, pubvar.baseW / 2 - 5, 50), xy2, guiStyle2))
 		{
 			Application.LoadLevel("selecttestScene");
@@ -146,7 +146,7 @@ public class PKSceneCode : MonoBehaviour
 	    pubvar.mypick.myopt1num[pubvar.xitem] = pubvar.myoptions[1];
 	    pubvar.mypick.myopt1[pubvar.xitem] = pubvar.xoopt1;
 		
-		xxx.myCloseWin();
+		helper.myCloseWin();
 		
 		StartCoroutine(PlaySingleSound(0));	// speak target 1st times
 		yield return new WaitForSeconds(2);
@@ -165,7 +165,7 @@ public class PKSceneCode : MonoBehaviour
 	{
 	    StopAllCoroutines();
 	    foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
-	    if (xxx.GenItems(true, 1))
+	    if (helper.GenItems(true, 1))
 		{
 	    	StartCoroutine(XPKtest());
 	    }

@@ -5,8 +5,8 @@ public class ReConfirm : MonoBehaviour
 	public GUISkin testGUIskin;
 	public Texture2D specIcon;
 	public Texture2D p2Texture;
-	private pubvar xxx = new pubvar();
-	private FinalScoreCode xxxFS = new FinalScoreCode();
+	private pubvar helper = new pubvar();
+	private FinalScoreCode finalScore = new FinalScoreCode();
 	private string LastScoreStr;
 	private bool mychkbox;
 	private bool mychkbox2;
@@ -18,10 +18,10 @@ public class ReConfirm : MonoBehaviour
 	void Start()
 	{
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale();
+		helper.AdjScale();
 		mychkbox = false;
 		mychkbox2 = false;
-		StartCoroutine(xxxFS.getLastScore());
+		StartCoroutine(finalScore.getLastScore());
 	}
 	
 	void OnApplicationQuit()

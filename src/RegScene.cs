@@ -4,7 +4,7 @@ using System.Collections;
 public class RegScene : MonoBehaviour
 {
 	public GUISkin testGUIskin;
-	pubvar xxx = new pubvar();
+	pubvar helper = new pubvar();
 	public string stringOfKeyin;
 	
 	private GUIStyle guiStyle = new GUIStyle();
@@ -15,7 +15,7 @@ public class RegScene : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		xxx.AdjScale();
+		helper.AdjScale();
 		pubvar.myMsg = pubvar.StrTable[78];
 	}
 	

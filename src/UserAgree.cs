@@ -3,7 +3,7 @@ using System.Collections;
 
 public class UserAgree : MonoBehaviour
 {
-	pubvar xxx = new pubvar();
+	pubvar helper = new pubvar();
 	public GUISkin testGUIskin;
 	public Texture2D specIcon;
 	public Texture2D p2Texture;
@@ -16,7 +16,7 @@ public class UserAgree : MonoBehaviour
 	void Start()
 	{
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale();
+		helper.AdjScale();
 		mychkbox = false;
 		guiStyle.wordWrap = false;
 		guiStyle.normal.textColor = pubvar.myBlue;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 public class anaT1Code : MonoBehaviour {
-    private pubvar xxx = new pubvar();
+    private pubvar helper = new pubvar();
     private int testnum=1;
     public GUISkin testGUIskin;
     private int xitembase = 0;
@@ -23,7 +23,7 @@ public class anaT1Code : MonoBehaviour {
     private bool toggleErrOnly = true;
     void Start(){
         pubvar.myScreenW = Screen.width;
-        xxx.AdjScale();
+        helper.AdjScale();
         pubvar.xitem=1;
         pubvar.xEnd=false;
         int i = 1; 
@@ -103,14 +103,14 @@ public class anaT1Code : MonoBehaviour {
      xy1 = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
             if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), xy1, guiStyle2)) {
                 //---- 移動控制         <-- - - - - - - - -
-                xxx.moveNxtPre(-1, toggleErrOnly, xitembase); 
+                helper.moveNxtPre(-1, toggleErrOnly, xitembase); 
                 if (pubvar.xitem > 1) { pubvar.xitem--; X1test();}
              }
              xy1 = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
             if(pubvar.mypick.youranswer[item+1]!= null || pubvar.xitem==pubvar.numWdLearn)
              if(GUI.Button (new Rect (290, 625, 200, 50), xy1 , guiStyle2)) {
                 //---- 移動控制         - - - - - - - - ->
-                 xxx.moveNxtPre(1, toggleErrOnly, xitembase);
+                 helper.moveNxtPre(1, toggleErrOnly, xitembase);
                  if (pubvar.xitem < pubvar.numWdLearn) { pubvar.xitem++; X1test();}
              }
              if (GUI.Button (new Rect (779, 625, 200, 50), pubvar.StrTable[0], guiStyle2)) {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 public class anaT3Code : MonoBehaviour {
-    private pubvar xxx = new pubvar();
+    private pubvar helper = new pubvar();
     private int testnum=3;
     public GUISkin testGUIskin;
     private int xitembase = 2*(pubvar.mypicknum-1);
@@ -22,7 +22,7 @@ public class anaT3Code : MonoBehaviour {
     private string xy1;
     void Start(){
         pubvar.myScreenW = Screen.width;
-        xxx.AdjScale();
+        helper.AdjScale();
         pubvar.xitem=1;
         pubvar.xEnd=false;
         int i = 1; 
@@ -67,19 +67,19 @@ public class anaT3Code : MonoBehaviour {
      GUI.Label (new Rect (330, 105, 550, 40), pubvar.testTitles[3], guiStyle);
          //**************************** shuffle bt *************
       if (GUI.Button (new Rect (pubvar.baseW - 100, 200, 60, 40), btn2Texture,testGUIskin.customStyles[1])) {
-         xxx.ResetAllmyWin(0);
+         helper.ResetAllmyWin(0);
      }
      if (GUI.Button (new Rect (pubvar.baseW - 100, 300, 60, 40), btn2Texture,testGUIskin.customStyles[1])) {
-         xxx.ResetAllmyWin(1);
+         helper.ResetAllmyWin(1);
     }
     if (GUI.Button (new Rect (pubvar.baseW - 100, 345, 60, 40), btn2Texture,testGUIskin.customStyles[1])) {
-         xxx.ResetAllmyWin(2);
+         helper.ResetAllmyWin(2);
     } 
     if (GUI.Button (new Rect (pubvar.baseW - 100, 390, 60, 40), btn2Texture,testGUIskin.customStyles[1])) {
-         xxx.ResetAllmyWin(3);
+         helper.ResetAllmyWin(3);
     } 
     if (GUI.Button (new Rect (pubvar.baseW - 100, 435, 60, 40), btn2Texture,testGUIskin.customStyles[1])) {
-         xxx.ResetAllmyWin(4);
+         helper.ResetAllmyWin(4);
     } 
      pubvar.TheXitem(40,560,guiStyle);
      //***** show wrong choices only *****
@@ -126,7 +126,7 @@ public class anaT3Code : MonoBehaviour {
     GUI.Label (new Rect (65, 435, pubvar.baseW-170, 40),  pubvar.xoopt4, guiStyle3);
 
     pubvar.rightAndwrong(40,490,testnum,item,guiStyle); //顯示對錯
-    xxx.myDrawWin();
+    helper.myDrawWin();
       
          //====================================== last Or return ================
      guiStyle2= GUI.skin.button;
@@ -135,14 +135,14 @@ public class anaT3Code : MonoBehaviour {
      xy1 = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
             if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), xy1, guiStyle2)) {
                 //---- 移動控制         <-- - - - - - - - -
-                xxx.moveNxtPre(-1, toggleErrOnly, xitembase); 
+                helper.moveNxtPre(-1, toggleErrOnly, xitembase); 
                 if (pubvar.xitem > 1) { pubvar.xitem--; X3test();}
              }
              xy1 = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
             if(pubvar.mypick.youranswer[item+1]!= null || pubvar.xitem==pubvar.numWdLearn)
             if (GUI.Button (new Rect (290, 625, 200, 50), xy1 , guiStyle2)) {
                 //---- 移動控制         - - - - - - - - ->
-                 xxx.moveNxtPre(1, toggleErrOnly, xitembase);
+                 helper.moveNxtPre(1, toggleErrOnly, xitembase);
                  if (pubvar.xitem < pubvar.numWdLearn) { pubvar.xitem++; X3test();}
              }
              if (GUI.Button (new Rect (779, 625, 200, 50), pubvar.StrTable[0], guiStyle2)) {

@@ -18,7 +18,7 @@ public class anaT4Code : MonoBehaviour {
     private string soundFile;
     private string xy1;        
 
-    private pubvar xxx = new pubvar();
+    private pubvar helper = new pubvar();
     
     private int testnum = 4;
     private int xitembase = 3 * (pubvar.mypicknum - 1);
@@ -31,7 +31,7 @@ public class anaT4Code : MonoBehaviour {
     
     void Start () {
         pubvar.myScreenW = Screen.width;
-        xxx.AdjScale();
+        helper.AdjScale();
 
         pubvar.xitem = 1;
         pubvar.xEnd = false;
@@ -89,23 +89,23 @@ public class anaT4Code : MonoBehaviour {
         
         // -- control flags columns---
         if (GUI.Button (new Rect (pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-            xxx.ResetAllmyWin(0);
+            helper.ResetAllmyWin(0);
         }   
 
         if (GUI.Button (new Rect (pubvar.baseW-100, 300, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-            xxx.ResetAllmyWin(1);
+            helper.ResetAllmyWin(1);
         }   
 
         if (GUI.Button (new Rect (pubvar.baseW-100, 345, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-            xxx.ResetAllmyWin(2);
+            helper.ResetAllmyWin(2);
         }   
 
         if (GUI.Button (new Rect (pubvar.baseW-100, 390, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-            xxx.ResetAllmyWin(3);
+            helper.ResetAllmyWin(3);
         }   
 
         if (GUI.Button (new Rect (pubvar.baseW-100, 435, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-            xxx.ResetAllmyWin(4);
+            helper.ResetAllmyWin(4);
         }           
         
         // -- item lables --
@@ -155,7 +155,7 @@ public class anaT4Code : MonoBehaviour {
         
 
         // -- evaluation window --
-       xxx.myDrawWin();
+       helper.myDrawWin();
        
         guiStyle2 = GUI.skin.button;
         guiStyle2.fontSize = 32;
@@ -164,7 +164,7 @@ public class anaT4Code : MonoBehaviour {
    
         xy1 = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
         if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), xy1, guiStyle2)) { 
-            xxx.moveNxtPre(-1, toggleErrOnly, xitembase);
+            helper.moveNxtPre(-1, toggleErrOnly, xitembase);
             if (pubvar.xitem > 1) {
                 pubvar.xitem--;
                 X4test();                
@@ -174,7 +174,7 @@ public class anaT4Code : MonoBehaviour {
         xy1 = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
         if (pubvar.mypick.youranswer[itemNum+1] != null || pubvar.xitem == pubvar.numWdLearn) {
             if (GUI.Button (new Rect (290, 625, 200, 50), xy1, guiStyle2)) {
-                xxx.moveNxtPre(1, toggleErrOnly, xitembase);
+                helper.moveNxtPre(1, toggleErrOnly, xitembase);
                 if (pubvar.xitem < pubvar.numWdLearn) {
                     pubvar.xitem++;
                     X4test();

@@ -16,7 +16,7 @@ public class anaT5Code : MonoBehaviour {
     private string soundFile;
     private string xy1;        
 
-    private pubvar xxx = new pubvar();
+    private pubvar helper = new pubvar();
     
     private int testnum = 5;
     private int xitembase = 4 * (pubvar.mypicknum - 1);
@@ -28,7 +28,7 @@ public class anaT5Code : MonoBehaviour {
     
     void Start () {
         pubvar.myScreenW = Screen.width;
-        xxx.AdjScale();
+        helper.AdjScale();
 
         pubvar.xitem = 1;
         pubvar.xEnd = false;
@@ -86,7 +86,7 @@ public class anaT5Code : MonoBehaviour {
         
         // -- control flags columns---
         if (GUI.Button (new Rect (pubvar.baseW-100, 200, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-            xxx.ResetAllmyWin(0);
+            helper.ResetAllmyWin(0);
         }   
         
         // -- item lables --
@@ -140,7 +140,7 @@ public class anaT5Code : MonoBehaviour {
         
 
         // -- evaluation window --
-        xxx.myDrawWin();
+        helper.myDrawWin();
        
         guiStyle2 = GUI.skin.button;
         guiStyle2.fontSize = 32;
@@ -149,7 +149,7 @@ public class anaT5Code : MonoBehaviour {
    
         xy1 = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
         if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), xy1, guiStyle2)) { 
-            xxx.moveNxtPre(-1, toggleErrOnly, xitembase);
+            helper.moveNxtPre(-1, toggleErrOnly, xitembase);
             if (pubvar.xitem > 1) {
                 pubvar.xitem--;
                 X5test();                
@@ -159,7 +159,7 @@ public class anaT5Code : MonoBehaviour {
         xy1 = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
         if (pubvar.mypick.youranswer[itemNum+1] != null || pubvar.xitem == pubvar.numWdLearn) {
             if (GUI.Button (new Rect (290, 625, 200, 50), xy1, guiStyle2)) {
-                xxx.moveNxtPre(1, toggleErrOnly, xitembase);
+                helper.moveNxtPre(1, toggleErrOnly, xitembase);
                 if (pubvar.xitem < pubvar.numWdLearn) {
                     pubvar.xitem++;
                     X5test();

@@ -5,7 +5,7 @@ public class selecttest : MonoBehaviour {
 	public Texture2D specIcon;
 	public Texture2D p2Texture;
 	
-	pubvar xxx=new pubvar();
+	pubvar helper=new pubvar();
 	
     GUIStyle guiStyle = new GUIStyle();
     GUIStyle guiSty2 = new GUIStyle();
@@ -21,15 +21,15 @@ public class selecttest : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		pubvar.myScreenW=Screen.width;
-        xxx.AdjScale();
-        StartCoroutine(xxx.LoginOnline(pubvar.numOnLine.ToString()));
+        helper.AdjScale();
+        StartCoroutine(helper.LoginOnline(pubvar.numOnLine.ToString()));
 		for(int i=0;i<=6;i++)
 		{
 			pubvar.oxs[0,i]=0;
 			pubvar.oxs[1,i]=0;
 			pubvar.oxs[2,i]=0;
 		}
-		xxx.InitMyPick();
+		helper.InitMyPick();
 		// Every visit to this menu starts with all six tests ticked.
 		mytstopts="x111111";
 		if(mytstopts.Length<6)
@@ -92,10 +92,10 @@ public class selecttest : MonoBehaviour {
             pubvar.RanktoggleTxt[3] = GUI.Toggle(new Rect(60, 330, 40, 40), pubvar.RanktoggleTxt[3], pubvar.RanktestTitles[3], testGUIskin.customStyles[0]);
             // This runs every frame, so a lower level cannot be unticked while a higher one stays
             // ticked.
-            xxx.RankSelection(3);
+            helper.RankSelection(3);
             if (GUI.Button(new Rect(208, 625, 200, 50), pubvar.StrTable[32], guiSty3))
             {
-                xxx.initMydic(7);
+                helper.initMydic(7);
                 JumpForward1();
             }//自選進入
         }
@@ -103,7 +103,7 @@ public class selecttest : MonoBehaviour {
         {
             if (GUI.Button(new Rect(pubvar.baseW / 4, 170, pubvar.baseW / 2, 50), pubvar.testTitles[0] + pubvar.StrTable[152], guiSty3))
             {
-                xxx.initMydic(7);
+                helper.initMydic(7);
                 Application.LoadLevel("PKScene");
             }//PK進入
         }

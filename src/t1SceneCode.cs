@@ -9,7 +9,7 @@ public class t1SceneCode : MonoBehaviour {
 	public Texture2D btnTexture;
 	
 	string xy1, xy2, xy3;
-	pubvar xxx = new pubvar();
+	pubvar helper = new pubvar();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum = 1;
 	GUIStyle guiStyle = new GUIStyle();
@@ -18,11 +18,11 @@ public class t1SceneCode : MonoBehaviour {
 
 	void Start () {
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale();
+		helper.AdjScale();
 		pubvar.xitem = 0;
 		pubvar.oxs[0,testnum]=0; pubvar.oxs[1,testnum]=0;pubvar.oxs[2,testnum]=0;
 		pubvar.xEnd = false;
-		if (xxx.GenItems(false,testnum)){ //chinese to English
+		if (helper.GenItems(false,testnum)){ //chinese to English
 			X1test();
 		}
 		pubvar.timeRemaining = pubvar.timeLimit[testnum];
@@ -40,7 +40,7 @@ public class t1SceneCode : MonoBehaviour {
 	void Update () {
 		if (!pubvar.xEnd && myTimer.TestXOver ()) {
 			pubvar.xEnd = true;
-			xxx.EndofTestX(testnum);
+			helper.EndofTestX(testnum);
 		}
 	}
 
@@ -84,7 +84,7 @@ public class t1SceneCode : MonoBehaviour {
 		guiStyle.wordWrap = false; guiStyle.alignment = TextAnchor.MiddleLeft;
 		
 		if (GUI.Button (new Rect (pubvar.baseW-105, 160, 60, 40),btn2Texture,testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(0);
+			helper.ResetAllmyWin(0);
 		}
 
 		guiStyle.fontSize = 32;
@@ -119,21 +119,21 @@ public class t1SceneCode : MonoBehaviour {
 				stringOfKeyin = string.Empty;
 			}
 		}
-		xxx.showRightWrong (600, 550, testnum, guiStyle);
-		xy2 = xxx.CngBtnTxt (testnum);
+		helper.showRightWrong (600, 550, testnum, guiStyle);
+		xy2 = helper.CngBtnTxt (testnum);
 		if (GUI.Button (new Rect (106, 625, 200, 50), xy2, guiStyle2)) {
 			if (!pubvar.xEnd && !pubvar.MyYNdiag){
 				pubvar.MyYNdiag = true;
 			}
-			xxx.JmpNxtTstScn (testnum, guiStyle2);
+			helper.JmpNxtTstScn (testnum, guiStyle2);
 		}
 		
 		if (!pubvar.xEnd && pubvar.MyYNdiag){
 			pubvar.myMsg = pubvar.StrTable [155];
-			xxx.myDrawYNWin();
+			helper.myDrawYNWin();
 		}
 		if (pubvar.MyYesBtn){
-			xxx.JmpNxtTstScn (testnum, guiStyle2);
+			helper.JmpNxtTstScn (testnum, guiStyle2);
 		}
 		pubvar.LowTitle2(guiStyle);
 	}
@@ -145,7 +145,7 @@ public class t1SceneCode : MonoBehaviour {
 		pubvar.mypick.pwid[pubvar.xitem]=pubvar.myoptions[0];
 		pubvar.mypick.myopt1num [pubvar.xitem] = pubvar.myoptions [1];
 		pubvar.mypick.myopt1 [pubvar.xitem] = pubvar.xoopt1;
-		xxx.myCloseWin ();
+		helper.myCloseWin ();
 	}
 	
 	void modifyoxs(int tt, int x1, string y1){
@@ -158,11 +158,11 @@ public class t1SceneCode : MonoBehaviour {
 		
 		pubvar.mypick.youranswer[pubvar.xitem]=y1;
 		
-		if (xxx.GenItems(false,testnum)){ //chinese to English
+		if (helper.GenItems(false,testnum)){ //chinese to English
 			X1test();
 		}else{
 			pubvar.xEnd = true;
-			xxx.EndofTestX(tt);
+			helper.EndofTestX(tt);
 		}
 	}
 

@@ -9,7 +9,7 @@ public class t2SceneCode : MonoBehaviour {
 	public Texture2D btnTexture;
 
 	string xy1, xy2;
-	pubvar xxx = new pubvar();
+	pubvar helper = new pubvar();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum = 2;
 	int xitembase = (pubvar.mypicknum - 1)*(1);
@@ -19,11 +19,11 @@ public class t2SceneCode : MonoBehaviour {
 
 	void Start () {
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale();
+		helper.AdjScale();
 		pubvar.xitem = 0;
 		pubvar.oxs[0,testnum]=0; pubvar.oxs[1,testnum]=0;pubvar.oxs[2,testnum]=0;
 		pubvar.xEnd = false;
-		if (xxx.GenItems(false,testnum)){ //English to chinese
+		if (helper.GenItems(false,testnum)){ //English to chinese
 			X2test();
 		}
 		pubvar.timeRemaining = pubvar.timeLimit[testnum];
@@ -37,7 +37,7 @@ public class t2SceneCode : MonoBehaviour {
 	void Update () {
 		if (!pubvar.xEnd && myTimer.TestXOver ()) {
 			pubvar.xEnd = true;
-			xxx.EndofTestX(testnum);
+			helper.EndofTestX(testnum);
 		}
 	}
 
@@ -74,19 +74,19 @@ public class t2SceneCode : MonoBehaviour {
 		guiStyle.fontSize = pubvar.dynamicfontsize(pubvar.xtarget);
 		GUI.Label (new Rect (40, 200+2, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle);
 		if (GUI.Button (new Rect(pubvar.baseW-100, 200, 60, 40),btn2Texture,testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(0);
+			helper.ResetAllmyWin(0);
 		}
 		if (GUI.Button (new Rect(pubvar.baseW-100, 300, 60, 40),btn2Texture,testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(1);
+			helper.ResetAllmyWin(1);
 		}
 		if (GUI.Button (new Rect(pubvar.baseW-100, 345, 60, 40),btn2Texture,testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(2);
+			helper.ResetAllmyWin(2);
 		}
 		if (GUI.Button (new Rect(pubvar.baseW-100, 390, 60, 40),btn2Texture,testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(3);
+			helper.ResetAllmyWin(3);
 		}
 		if (GUI.Button (new Rect(pubvar.baseW-100, 435, 60, 40),btn2Texture,testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(4);
+			helper.ResetAllmyWin(4);
 		}
 
 		guiStyle3 = GUI.skin.button;
@@ -124,8 +124,8 @@ public class t2SceneCode : MonoBehaviour {
 		GUI.Label (new Rect (730, 160, 250, 32), pubvar.StrTable[1] +
 		           myTimer.timeStr(pubvar.timeRemaining), guiStyle);
 
-		xxx.showRightWrong (600, 500, testnum, guiStyle);
-		xy2 = xxx.CngBtnTxt(testnum);
+		helper.showRightWrong (600, 500, testnum, guiStyle);
+		xy2 = helper.CngBtnTxt(testnum);
 		
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
@@ -134,15 +134,15 @@ public class t2SceneCode : MonoBehaviour {
 			if (!pubvar.xEnd && !pubvar.MyYNdiag){
 				pubvar.MyYNdiag = true;
 			}
-			xxx.JmpNxtTstScn (testnum, guiStyle2);
+			helper.JmpNxtTstScn (testnum, guiStyle2);
 		}
 
 		if (!pubvar.xEnd && pubvar.MyYNdiag){
 			pubvar.myMsg = pubvar.StrTable [155];
-			xxx.myDrawYNWin();
+			helper.myDrawYNWin();
 		}
 		if (pubvar.MyYesBtn){
-			xxx.JmpNxtTstScn (testnum, guiStyle2);
+			helper.JmpNxtTstScn (testnum, guiStyle2);
 		}
 		pubvar.LowTitle2(guiStyle);
 	}
@@ -180,11 +180,11 @@ public class t2SceneCode : MonoBehaviour {
 		
 		pubvar.mypick.youranswer[xd]=x1.ToString();
 		
-		if (xxx.GenItems(false,testnum)){ //English to chinese
+		if (helper.GenItems(false,testnum)){ //English to chinese
 			X2test();
 		}else{
 			pubvar.xEnd = true;
-			xxx.EndofTestX(tt);
+			helper.EndofTestX(tt);
 		}
 	}
 

@@ -18,7 +18,7 @@ public class t3SceneCode : MonoBehaviour {
 	public Texture2D btnTexture;
 	
 	string xy1, xy2;
-	pubvar xxx = new pubvar ();
+	pubvar helper = new pubvar ();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum=3;
 	/// <summary>
@@ -35,7 +35,7 @@ public class t3SceneCode : MonoBehaviour {
 	
 	void Start () {
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale ();
+		helper.AdjScale ();
 		pubvar.xitem = 0;
 		// Clears this test's counters before the first item. modifyoxs counts right answers in
 		// oxs[0,] and wrong ones in oxs[1,].
@@ -44,7 +44,7 @@ public class t3SceneCode : MonoBehaviour {
 		pubvar.oxs [2, testnum] = 0;
 		pubvar.xEnd = false;
 		// No item is set up when GenItems returns false.
-		if (xxx.GenItems (false, testnum))
+		if (helper.GenItems (false, testnum))
 						X3test ();
 		pubvar.timeRemaining = pubvar.timeLimit [testnum];
 		pubvar.MyMsgBox = true;
@@ -60,7 +60,7 @@ public class t3SceneCode : MonoBehaviour {
 					// frames skip the check.
 					if (myTimer.TestXOver ()) {
 							pubvar.xEnd = true;
-							xxx.EndofTestX (testnum);
+							helper.EndofTestX (testnum);
 					}
 		}
 	}
@@ -102,16 +102,16 @@ public class t3SceneCode : MonoBehaviour {
 		// reset buttons
 		guiStyle.normal.textColor = pubvar.mycolor6; //reg green
 		if (GUI.Button (new Rect (pubvar.baseW - 100, 300, 60, 40), btn2Texture, testGUIskin.customStyles [1]) ) {
-			xxx.ResetAllmyWin(1);
+			helper.ResetAllmyWin(1);
 		}
 		if (GUI.Button(new Rect (pubvar.baseW - 100, 300 +1*45, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(2);
+			helper.ResetAllmyWin(2);
 		}
 		if (GUI.Button(new Rect (pubvar.baseW - 100, 300 +2*45, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(3);
+			helper.ResetAllmyWin(3);
 		}
 		if (GUI.Button(new Rect (pubvar.baseW - 100, 300 +3*45, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(4);
+			helper.ResetAllmyWin(4);
 		}
 
 		guiStyle.fontSize = 36;
@@ -150,7 +150,7 @@ public class t3SceneCode : MonoBehaviour {
 		guiStyle.fontSize=32;
 		GUI.Label (new Rect (730, 160, 250, 32), pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining), guiStyle);
 
-		xxx.showRightWrong (600, 500, testnum, guiStyle);
+		helper.showRightWrong (600, 500, testnum, guiStyle);
 		
 		//btm btns
 
@@ -158,22 +158,22 @@ public class t3SceneCode : MonoBehaviour {
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
 		
-		xy2 = xxx.CngBtnTxt (testnum);
+		xy2 = helper.CngBtnTxt (testnum);
 
 		if (GUI.Button (new Rect (208, 625, 200, 50), xy2, guiStyle2) ) {
 			// While the test runs, the first press only raises the yes/no dialog. JmpNxtTstScn is
 			// still called on every press.
 			if (!(pubvar.xEnd) && !(pubvar.MyYNdiag))
 				pubvar.MyYNdiag = true;
-			xxx.JmpNxtTstScn(testnum, guiStyle2);
+			helper.JmpNxtTstScn(testnum, guiStyle2);
 		}
 
 		if (pubvar.xEnd == false && pubvar.MyYNdiag) {
 			pubvar.myMsg = pubvar.StrTable[155];
-			xxx.myDrawYNWin();
+			helper.myDrawYNWin();
 		}
 		if (pubvar.MyYesBtn) {
-			xxx.JmpNxtTstScn(testnum, guiStyle2);
+			helper.JmpNxtTstScn(testnum, guiStyle2);
 		}
 		pubvar.LowTitle2(guiStyle); // go last
 
@@ -203,7 +203,7 @@ public class t3SceneCode : MonoBehaviour {
 		pubvar.mypick.myopt4[xpt] = pubvar.xoopt4;
 
 		// Playback starts after the item is recorded, so it always voices the new target.
-		xxx.myCloseWin ();
+		helper.myCloseWin ();
 		StartCoroutine (PlaySingleSound(0));
 	} // End X3test
 
@@ -226,11 +226,11 @@ public class t3SceneCode : MonoBehaviour {
 		} 
 		// Stored as the option number "1" to "4", not the option text.
 		pubvar.mypick.youranswer[xpt] = x1.ToString();	
-		if (xxx.GenItems(false, testnum)) {
+		if (helper.GenItems(false, testnum)) {
 			X3test ();		
 		} else {
 			pubvar.xEnd = true;
-			xxx.EndofTestX(tt);
+			helper.EndofTestX(tt);
 		}
 		
 	} //end

@@ -19,7 +19,7 @@ public class t4SceneCode : MonoBehaviour {
 	public bool xxflag ;
 	
 	string xy1, xy2;
-	pubvar xxx = new pubvar ();
+	pubvar helper = new pubvar ();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum=4;
 	/// <summary>
@@ -62,14 +62,14 @@ public class t4SceneCode : MonoBehaviour {
 	
 	void Start () {
 		pubvar.myScreenW = Screen.width;
-		xxx.AdjScale ();
+		helper.AdjScale ();
 		
 		pubvar.xitem = 0;
 		pubvar.oxs [0, testnum] = 0;
 		pubvar.oxs [1, testnum] = 0;
 		pubvar.oxs [2, testnum] = 0;
 		pubvar.xEnd = false;
-		if (xxx.GenItems (false,testnum))
+		if (helper.GenItems (false,testnum))
 			X4test ();
 		pubvar.timeRemaining = pubvar.timeLimit [testnum];
 		pubvar.MyMsgBox = true;
@@ -83,7 +83,7 @@ public class t4SceneCode : MonoBehaviour {
 		if (pubvar.xEnd == false) {
 			if (myTimer.TestXOver()==true) {
 				pubvar.xEnd = true;  //still ok if buttons are pushed at the same time, 1st is used
-				xxx.EndofTestX(testnum);
+				helper.EndofTestX(testnum);
 			} 
 		}
 	}
@@ -125,16 +125,16 @@ public class t4SceneCode : MonoBehaviour {
 		
 		// reset buttons
 		if (GUI.Button (new Rect (pubvar.baseW - 100, 300, 60, 40), btn2Texture, testGUIskin.customStyles [1]) ) {
-			xxx.ResetAllmyWin(1);
+			helper.ResetAllmyWin(1);
 		}
 		if (GUI.Button(new Rect (pubvar.baseW - 100, 300 + 1*45, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(2);
+			helper.ResetAllmyWin(2);
 		}
 		if (GUI.Button(new Rect (pubvar.baseW - 100, 300 + 2*45, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(3);
+			helper.ResetAllmyWin(3);
 		}
 		if (GUI.Button(new Rect (pubvar.baseW - 100, 300 + 3*45, 60, 40), btn2Texture, testGUIskin.customStyles[1])) {
-			xxx.ResetAllmyWin(4);
+			helper.ResetAllmyWin(4);
 		}
 		
 		guiStyle.fontSize = 36;
@@ -171,26 +171,26 @@ public class t4SceneCode : MonoBehaviour {
 		guiStyle.fontSize=32;
 		GUI.Label (new Rect (730, 160, 250, 32), pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining), guiStyle);
 		
-		xxx.showRightWrong (600, 500,testnum, guiStyle);
+		helper.showRightWrong (600, 500,testnum, guiStyle);
 		
 		//btm btns
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
 		
-		xy2 = xxx.CngBtnTxt (testnum);
+		xy2 = helper.CngBtnTxt (testnum);
 		if (GUI.Button (new Rect (208, 625, 200, 50), xy2, guiStyle2) ) {
 			if (!(pubvar.xEnd) && !(pubvar.MyYNdiag))
 				pubvar.MyYNdiag = true;
-			xxx.JmpNxtTstScn(testnum, guiStyle2);
+			helper.JmpNxtTstScn(testnum, guiStyle2);
 		}
 		
 		if (pubvar.xEnd == false && pubvar.MyYNdiag==true) {
 			pubvar.myMsg = pubvar.StrTable[155];
-			xxx.myDrawYNWin();
+			helper.myDrawYNWin();
 		}
 		if (pubvar.MyYesBtn==true) {
-			xxx.JmpNxtTstScn(testnum, guiStyle2);
+			helper.JmpNxtTstScn(testnum, guiStyle2);
 		}
 		pubvar.LowTitle2(guiStyle); // go last
 		
@@ -230,7 +230,7 @@ public class t4SceneCode : MonoBehaviour {
 		pubvar.mypick.myopt4num[xpt] = pubvar.myoptions[4];
 		pubvar.mypick.myopt4[xpt] = pubvar.xoopt4;
 		
-		xxx.myCloseWin ();
+		helper.myCloseWin ();
 		StartCoroutine (PlaySingleSound(0));
 		
 	} // End X4test
@@ -251,11 +251,11 @@ public class t4SceneCode : MonoBehaviour {
 		} 
 		pubvar.mypick.youranswer[xpt] = x1.ToString();
 		
-		if (xxx.GenItems (false,testnum)) {
+		if (helper.GenItems (false,testnum)) {
 			X4test ();
 		} else {
 			pubvar.xEnd = true;
-			xxx.EndofTestX(tt);
+			helper.EndofTestX(tt);
 		}
 	
 	} //end

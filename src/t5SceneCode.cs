@@ -21,7 +21,7 @@ public class t5SceneCode : MonoBehaviour
 	public Texture2D btnTexture;
 	private string xy1;
 	private string xy2;
-	pubvar xxx=new pubvar();
+	pubvar helper=new pubvar();
 	HHFtimer myTimer=new HHFtimer(); //宣告自已建的Timer
 	GUIStyle guiStyle=new GUIStyle();
 	GUIStyle guiStyle2=new GUIStyle();
@@ -38,7 +38,7 @@ public class t5SceneCode : MonoBehaviour
 	void Start ()
 	{
 		pubvar.myScreenW=Screen.width;
-		xxx.AdjScale();
+		helper.AdjScale();
 		pubvar.xitem=0;  // 個人化
 	  	// Clears this test's counters. modifyoxs adds to row 0 for a right answer and to row 1 for
 	  	// a wrong one.
@@ -53,7 +53,7 @@ public class t5SceneCode : MonoBehaviour
   	    xtmp=testGUIskin.customStyles[2].normal.background;
   	    ytmp= pubvar.aa6;//小喇叭圖塊檔名
   	    
-		if (xxx.GenItems(false,testnum)){
+		if (helper.GenItems(false,testnum)){
 					X5test();
 		}
 			
@@ -71,7 +71,7 @@ public class t5SceneCode : MonoBehaviour
 		if (!pubvar.xEnd){
 			if(myTimer.TestXOver()){
 					pubvar.xEnd=true;
-					xxx.EndofTestX(testnum);
+					helper.EndofTestX(testnum);
 		 	}  //end if
 	   	}
 
@@ -126,7 +126,7 @@ public class t5SceneCode : MonoBehaviour
 		GUI.Label(new Rect(40, 202, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle);
 
 	   if (GUI.Button(new Rect(pubvar.baseW-100, 200, 60, 40), btn2Texture,testGUIskin.customStyles[1] )){ 
-			  xxx.ResetAllmyWin(0);
+			  helper.ResetAllmyWin(0);
 	   }
 
 		int foourw=100;
@@ -192,14 +192,14 @@ public class t5SceneCode : MonoBehaviour
 		/* ********4444444444  提示文字 timer oxs done  *************  */
 		guiStyle.fontSize = 32;
 		GUI.Label(new Rect(730, 160, 250, 32), pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining), guiStyle);
-		xxx.showRightWrong(600,500,testnum,guiStyle); 
+		helper.showRightWrong(600,500,testnum,guiStyle); 
 		
 		// This is the skin's own button style, not a copy, so size 32 applies to every button
 		// drawn with it. The answer buttons use the empty style only on the first pass.
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;  
 		
-		xy2= xxx.CngBtnTxt(testnum);
+		xy2= helper.CngBtnTxt(testnum);
 		
 
 		 if (GUI.Button(new Rect(208, 625, 200, 50), xy2 , guiStyle2)){
@@ -209,18 +209,18 @@ public class t5SceneCode : MonoBehaviour
 			 if (!pubvar.xEnd && !pubvar.MyYNdiag){  //作答中未結束
 				pubvar.MyYNdiag=true;
 			 }
-			 xxx.JmpNxtTstScn(testnum,guiStyle2);  //過渡到下一測驗
+			 helper.JmpNxtTstScn(testnum,guiStyle2);  //過渡到下一測驗
 		 }
 		 
 		if (!pubvar.xEnd && pubvar.MyYNdiag){   //showMessBoxyn
 			pubvar.myMsg=pubvar.StrTable[155];    //確定結束目前測驗?"精選對錯表",
 				    			           
-		   	xxx.myDrawYNWin();
+		   	helper.myDrawYNWin();
 
 		}
 					        			  
 		if (pubvar.MyYesBtn){ //表示選擇確定要跳下一時段的書寫測驗
-			xxx.JmpNxtTstScn(testnum,guiStyle2);
+			helper.JmpNxtTstScn(testnum,guiStyle2);
 		}
 	
 		pubvar.LowTitle2(guiStyle); 
@@ -260,7 +260,7 @@ public class t5SceneCode : MonoBehaviour
 		
 			
 		
-		   	xxx.myCloseWin();//關閉各種對話窗
+		   	helper.myCloseWin();//關閉各種對話窗
 				
 			StartCoroutine(Play4Sound()); //先播
 	}//end X5
@@ -289,11 +289,11 @@ public class t5SceneCode : MonoBehaviour
 			
 			// When GenItems yields no further question, the test ends here rather than by the
 			// timer.
-			if (xxx.GenItems(false,testnum))	{	
+			if (helper.GenItems(false,testnum))	{	
 			    	X5test();
 			}else{
 					pubvar.xEnd=true;
-					xxx.EndofTestX(tt);
+					helper.EndofTestX(tt);
 			}
 			
 	}//end modify

@@ -21,7 +21,7 @@ public class t6SceneCode : MonoBehaviour
 	public Texture2D btnTexture;
 	private string xy1;
 	private string xy2;
-	pubvar xxx=new pubvar();
+	pubvar helper=new pubvar();
 	HHFtimer myTimer=new HHFtimer(); //宣告自已建的Timer
 	GUIStyle guiStyle=new GUIStyle();
 	GUIStyle guiStyle2=new GUIStyle();
@@ -38,7 +38,7 @@ public class t6SceneCode : MonoBehaviour
 	void Start ()
 	{
 		pubvar.myScreenW=Screen.width;
-		xxx.AdjScale();
+		helper.AdjScale();
 		pubvar.xitem=0;  // 個人化
 	  	// Clears this test's counters. modifyoxs adds to row 0 for a right answer and to row 1 for
 	  	// a wrong one.
@@ -55,7 +55,7 @@ public class t6SceneCode : MonoBehaviour
   	    
 		// All four play buttons start with the plain texture taken just above.
 		rePaintBtn();
-		if (xxx.GenItems(false,testnum)){
+		if (helper.GenItems(false,testnum)){
 				X6test();
 		}	
 		pubvar.timeRemaining=pubvar.timeLimit[testnum];
@@ -71,7 +71,7 @@ public class t6SceneCode : MonoBehaviour
 		if (!pubvar.xEnd){
 			    if(myTimer.TestXOver()){
 					pubvar.xEnd=true;
-					xxx.EndofTestX(testnum);
+					helper.EndofTestX(testnum);
 				}  //end if
 		}
 	}
@@ -122,7 +122,7 @@ public class t6SceneCode : MonoBehaviour
 		GUI.Label(new Rect(40, 202, pubvar.baseW-200, 100), pubvar.xtarget, guiStyle);
 
 	   if (GUI.Button(new Rect(pubvar.baseW-100, 200, 60, 40), btn2Texture,testGUIskin.customStyles[1] )){ 
-			  xxx.ResetAllmyWin(0);
+			  helper.ResetAllmyWin(0);
 	   }
 
 		int foourw=100;
@@ -188,7 +188,7 @@ public class t6SceneCode : MonoBehaviour
 		/* ********4444444444  提示文字 timer oxs done  *************  */
 		guiStyle.fontSize = 32;
 		GUI.Label(new Rect(730, 160, 250, 32), pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining), guiStyle);
-		xxx.showRightWrong(600,500,testnum,guiStyle);
+		helper.showRightWrong(600,500,testnum,guiStyle);
 		
 		
 		// This is the skin's own button style, not a copy, so size 32 applies to every button
@@ -196,7 +196,7 @@ public class t6SceneCode : MonoBehaviour
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;  
 		
-		xy2= xxx.CngBtnTxt(testnum);
+		xy2= helper.CngBtnTxt(testnum);
 		
 		 if (GUI.Button(new Rect(208, 625, 200, 50), xy2 , guiStyle2)){
 			 rePaintBtn();
@@ -205,18 +205,18 @@ public class t6SceneCode : MonoBehaviour
 			 if (!pubvar.xEnd && !pubvar.MyYNdiag){  //作答中未結束
 				pubvar.MyYNdiag=true;
 			 }
-			 xxx.JmpNxtTstScn(testnum,guiStyle2);  //過渡到下一測驗
+			 helper.JmpNxtTstScn(testnum,guiStyle2);  //過渡到下一測驗
 		 }
 		 
 		if (!pubvar.xEnd && pubvar.MyYNdiag){   //showMessBoxyn
 			pubvar.myMsg=pubvar.StrTable[155];    //確定結束目前測驗?"精選對錯表",
 				    			           
-		   	xxx.myDrawYNWin();
+		   	helper.myDrawYNWin();
 
 		}
 					        			  
 		if (pubvar.MyYesBtn){ //表示選擇確定要跳下一時段的書寫測驗
-			xxx.JmpNxtTstScn(testnum,guiStyle2);
+			helper.JmpNxtTstScn(testnum,guiStyle2);
 		}
 	
 		pubvar.LowTitle2(guiStyle); 
@@ -254,7 +254,7 @@ public class t6SceneCode : MonoBehaviour
 			pubvar.mypick.myopt4num[tt]=pubvar.myoptions[4];
 			pubvar.mypick.myopt4[tt]=pubvar.xoopt4;
 		
-		   	xxx.myCloseWin();//關閉各種對話窗
+		   	helper.myCloseWin();//關閉各種對話窗
 				
 			StartCoroutine(Play4Sound()); //先播
 			
@@ -283,11 +283,11 @@ public class t6SceneCode : MonoBehaviour
 			
 			// When GenItems yields no further question, the test ends here rather than by the
 			// timer.
-			if (xxx.GenItems(false,testnum))	{	
+			if (helper.GenItems(false,testnum))	{	
 			    	X6test();
 			}else{
 					pubvar.xEnd=true;
-					xxx.EndofTestX(tt);
+					helper.EndofTestX(tt);
 			}
 			
 	}//end modify

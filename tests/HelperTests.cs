@@ -5,7 +5,7 @@ using Xunit;
 
 public class HelperTests
 {
-    readonly pubvar xxx = new pubvar();
+    readonly pubvar helper = new pubvar();
 
     [Theory]
     [InlineData(2048, 768, 1f)]
@@ -30,20 +30,20 @@ public class HelperTests
     [Fact]
     public void EmailCheckSaysTrueForABadAddress()
     {
-        Assert.False(xxx.chkEmail("ann.lee@mail.com"));
+        Assert.False(helper.chkEmail("ann.lee@mail.com"));
         foreach (string bad in new[] { "", "ann @mail.com", "ann@mailcom", "ann@.mail.com", "ann@mail..com", "ann@b@mail.com", "ann@mail.com.", "@mail.com" })
         {
-            Assert.True(xxx.chkEmail(bad), bad);
+            Assert.True(helper.chkEmail(bad), bad);
         }
     }
 
     [Fact]
     public void DateFormats()
     {
-        Assert.Equal("2019-12-13", xxx.ChangeDateFormat("2019/12/13", "-"));
-        Assert.Equal("2019/12/13", xxx.ChangeDateFormat("2019-12-13", "/"));
-        Assert.Equal("20191213", xxx.ChangeDateFormat("2019-12-13", ""));
-        Assert.Equal("", xxx.ChangeDateFormat("2019-12-13", "."));
+        Assert.Equal("2019-12-13", helper.ChangeDateFormat("2019/12/13", "-"));
+        Assert.Equal("2019/12/13", helper.ChangeDateFormat("2019-12-13", "/"));
+        Assert.Equal("20191213", helper.ChangeDateFormat("2019-12-13", ""));
+        Assert.Equal("", helper.ChangeDateFormat("2019-12-13", "."));
     }
 
     [Fact]
@@ -51,10 +51,10 @@ public class HelperTests
     {
         pubvar.xEnd = false;
         pubvar.timeRemaining = 125.7f;
-        Assert.Equal(pubvar.StrTable[1] + "02:05", xxx.CalTimeStr(new HHFtimer(), 2));
+        Assert.Equal(pubvar.StrTable[1] + "02:05", helper.CalTimeStr(new HHFtimer(), 2));
         pubvar.xEnd = true;
         pubvar.oxs[2, 2] = 601;
-        Assert.Equal(pubvar.StrTable[2] + "10:01", xxx.CalTimeStr(new HHFtimer(), 2));
+        Assert.Equal(pubvar.StrTable[2] + "10:01", helper.CalTimeStr(new HHFtimer(), 2));
     }
 
     [Fact]
