@@ -71,7 +71,6 @@ public class anaT4Code : MonoBehaviour {
         GUIUtility.ScaleAroundPivot(pubvar.scale, pubvar.pivotPoint);
 
         GUI.skin = testGUIskin;
-        GUI.skin = testGUIskin;
         GUI.DrawTexture (new Rect(0,0, pubvar.baseW, pubvar.baseH), p2Texture);        
         
         GUI.DrawTexture (new Rect(910, 70, 60, 60), specIcon);        
@@ -117,7 +116,6 @@ public class anaT4Code : MonoBehaviour {
         toggleErrOnly = GUI.Toggle (new Rect (pubvar.baseW/2+30, 530, 40, 40), toggleErrOnly, pubvar.StrTable[46], testGUIskin.customStyles[0]);        
     
 		
-        // [0]
 	guiStyle2 = GUI.skin.button;
         guiStyle2.fontSize = 32;
         guiStyle2.alignment = TextAnchor.MiddleCenter;        

@@ -12,7 +12,7 @@ public class t2SceneCode : MonoBehaviour {
 	pubvar helper = new pubvar();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum = 2;
-	int xitembase = (pubvar.mypicknum - 1)*(1);
+	int xitembase = pubvar.mypicknum - 1;
 	GUIStyle guiStyle = new GUIStyle();
 	GUIStyle guiStyle2 = new GUIStyle();
 	GUIStyle guiStyle3 = new GUIStyle();

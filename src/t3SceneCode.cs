@@ -31,8 +31,6 @@ public class t3SceneCode : MonoBehaviour {
 	GUIStyle guiStyle2 = new GUIStyle();	
 	GUIStyle guiStyle3 = new GUIStyle();	
 	
-	public t3SceneCode () {}
-	
 	void Start () {
 		pubvar.myScreenW = Screen.width;
 		helper.AdjScale ();

@@ -58,8 +58,6 @@ public class t4SceneCode : MonoBehaviour {
 	public string[] selectedfakestr = new string[3] {string.Empty,string.Empty,
 		string.Empty};
 	
-	public t4SceneCode (){}
-	
 	void Start () {
 		pubvar.myScreenW = Screen.width;
 		helper.AdjScale ();

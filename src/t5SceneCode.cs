@@ -85,7 +85,6 @@ public class t5SceneCode : MonoBehaviour
 	void OnGUI ()
 {
 
-	  //*********bb00000 寫基本應有的各種start設定及背景  開始 *****
 	   GUIUtility.ScaleAroundPivot (pubvar.scale, pubvar.pivotPoint);
 	   GUI.skin = testGUIskin;
 		GUI.DrawTexture(new Rect(0, 0, pubvar.baseW, pubvar.baseH),p2Texture); //第3關背景
@@ -189,7 +188,6 @@ public class t5SceneCode : MonoBehaviour
 			 }
 		}
 		
-		/* ********4444444444  提示文字 timer oxs done  *************  */
 		guiStyle.fontSize = 32;
 		GUI.Label(new Rect(730, 160, 250, 32), pubvar.StrTable[1] + myTimer.timeStr(pubvar.timeRemaining), guiStyle);
 		helper.showRightWrong(600,500,testnum,guiStyle); 
