@@ -13,9 +13,8 @@ public class PKSceneCode : MonoBehaviour
 	
 	private pubvar helper = new pubvar();
 	private HHFtimer myTimer = new HHFtimer();
-	private string xy1;
-	private string xy2;
-	private string xy3;
+	private string btnTxt;
+	private string promptTxt;
 	private int testnum = 1;
 	private int ContNum;
 	private GUIStyle guiStyle = new GUIStyle();
@@ -46,8 +45,8 @@ public class PKSceneCode : MonoBehaviour
 	
 	void Update()
 	{
-		if (pubvar.timeRemaining > 0 && pubvar.timeRemaining <= 11) xy3 = pubvar.StrTable[149] + myTimer.timeStr(pubvar.timeRemaining);
-	    if (pubvar.timeRemaining < 0.01) xy3 = pubvar.StrTable[150];
+		if (pubvar.timeRemaining > 0 && pubvar.timeRemaining <= 11) promptTxt = pubvar.StrTable[149] + myTimer.timeStr(pubvar.timeRemaining);
+	    if (pubvar.timeRemaining < 0.01) promptTxt = pubvar.StrTable[150];
 	}
 	
     void Awake()
@@ -88,7 +87,7 @@ public class PKSceneCode : MonoBehaviour
 		
 		guiStyle.fontSize = 48;
 		guiStyle.normal.textColor = pubvar.mycolor6;
-		GUI.Label(new Rect(0, 450, pubvar.baseW / 2, 50), xy3, guiStyle);
+		GUI.Label(new Rect(0, 450, pubvar.baseW / 2, 50), promptTxt, guiStyle);
 		
 		guiStyle2 = GUI.skin.textField;
 		guiStyle2.fontSize = 60;
@@ -104,7 +103,7 @@ public class PKSceneCode : MonoBehaviour
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
 		if (GUI.Button(new Rect(pubvar.baseW / 2 + 5, 510, pubvar.baseW / 4 - 5, 50), "O" + pubvar.StrTable[54], guiStyle2))
 		{
-			xy3 = "";
+			promptTxt = "";
 			ContNum++;
 			pubvar.timeRemaining = 18;
 			
@@ -112,7 +111,7 @@ public class PKSceneCode : MonoBehaviour
 		}
 	    if (GUI.Button(new Rect(3 * pubvar.baseW / 4 + 5, 510, pubvar.baseW / 4 - 5, 50), "X" + pubvar.StrTable[54], guiStyle2))
 		{
-			xy3 = "";
+			promptTxt = "";
 			ContNum = 0;
 			pubvar.timeRemaining = 18;
 
@@ -120,15 +119,15 @@ public class PKSceneCode : MonoBehaviour
 		}
 		if (GUI.Button(new Rect(5, 510, pubvar.baseW / 2 - 5, 50), pubvar.StrTable[144], guiStyle2))
 		{
-			xy3 = pubvar.StrTable[145];
+			promptTxt = pubvar.StrTable[145];
 			pubvar.xtarget = pubvar.xoopt1;
 		}
 		GUI.Label(new Rect(pubvar.baseW / 2, 450, pubvar.baseW / 2, 50), pubvar.StrTable[146] + pubvar.xitem + pubvar.StrTable[40] + pubvar.StrTable[147] + ContNum + pubvar.StrTable[148], guiStyle);
 		
-		if (!pubvar.xEnd) xy2 = pubvar.StrTable[41];
+		if (!pubvar.xEnd) btnTxt = pubvar.StrTable[41];
 		
 		helper.myDrawWin();
-		if (GUI.Button(new Rect(5, 640, pubvar.baseW / 2 - 5, 50), xy2, guiStyle2))
+		if (GUI.Button(new Rect(5, 640, pubvar.baseW / 2 - 5, 50), btnTxt, guiStyle2))
 		{
 			Application.LoadLevel("selecttestScene");
 		}
@@ -153,12 +152,12 @@ public class PKSceneCode : MonoBehaviour
 		StartCoroutine(PlaySingleSound(0));	// speak target 2nd times
 		yield return new WaitForSeconds(3);
 		StartCoroutine(PlayOtherSound("plsAnswer"));	// PlaySounds
-		xy3 = pubvar.StrTable[149];
+		promptTxt = pubvar.StrTable[149];
 		yield return new WaitForSeconds(2);
 		StartCoroutine(PlayOtherSound("countdownclock"));	// PlaySounds
 		yield return new WaitForSeconds(12);
 		StartCoroutine(PlayOtherSound("StopAnswering"));	// PlaySounds
-		xy3 = pubvar.StrTable[150];
+		promptTxt = pubvar.StrTable[150];
 	}
 	
 	private void modifyoxs()

@@ -19,7 +19,7 @@ public class anaT1Code : MonoBehaviour {
     public Texture2D btnTexture;
     private AudioSource  xaudio;
     private string soundFile;
-    private string xy1;
+    private string btnTxt;
     private bool toggleErrOnly = true;
     void Start(){
         pubvar.myScreenW = Screen.width;
@@ -100,15 +100,15 @@ public class anaT1Code : MonoBehaviour {
           //====================================== 下一筆 上一筆 離開================
      guiStyle2= GUI.skin.button;
      guiStyle2.alignment = TextAnchor.MiddleCenter;
-     xy1 = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
-            if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), xy1, guiStyle2)) {
+     btnTxt = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
+            if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), btnTxt, guiStyle2)) {
                 //---- 移動控制         <-- - - - - - - - -
                 helper.moveNxtPre(-1, toggleErrOnly, xitembase); 
                 if (pubvar.xitem > 1) { pubvar.xitem--; X1test();}
              }
-             xy1 = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
+             btnTxt = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
             if(pubvar.mypick.youranswer[item+1]!= null || pubvar.xitem==pubvar.numWdLearn)
-             if(GUI.Button (new Rect (290, 625, 200, 50), xy1 , guiStyle2)) {
+             if(GUI.Button (new Rect (290, 625, 200, 50), btnTxt , guiStyle2)) {
                 //---- 移動控制         - - - - - - - - ->
                  helper.moveNxtPre(1, toggleErrOnly, xitembase);
                  if (pubvar.xitem < pubvar.numWdLearn) { pubvar.xitem++; X1test();}

@@ -14,7 +14,7 @@ public class anaT5Code : MonoBehaviour {
     public Texture2D btnTexture;
     
     private string soundFile;
-    private string xy1;        
+    private string btnTxt;        
 
     private pubvar helper = new pubvar();
     
@@ -145,8 +145,8 @@ public class anaT5Code : MonoBehaviour {
         guiStyle2.alignment = TextAnchor.MiddleCenter;  
    
    
-        xy1 = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
-        if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), xy1, guiStyle2)) { 
+        btnTxt = (pubvar.xitem > 1) ? pubvar.StrTable[52] : pubvar.StrTable[53];
+        if (pubvar.xitem > 1 && GUI.Button (new Rect (45, 625, 200, 50), btnTxt, guiStyle2)) { 
             helper.moveNxtPre(-1, toggleErrOnly, xitembase);
             if (pubvar.xitem > 1) {
                 pubvar.xitem--;
@@ -154,9 +154,9 @@ public class anaT5Code : MonoBehaviour {
             }
         }
         
-        xy1 = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
+        btnTxt = (pubvar.xitem < pubvar.numWdLearn) ? pubvar.StrTable[54] : pubvar.StrTable[55];
         if (pubvar.mypick.youranswer[itemNum+1] != null || pubvar.xitem == pubvar.numWdLearn) {
-            if (GUI.Button (new Rect (290, 625, 200, 50), xy1, guiStyle2)) {
+            if (GUI.Button (new Rect (290, 625, 200, 50), btnTxt, guiStyle2)) {
                 helper.moveNxtPre(1, toggleErrOnly, xitembase);
                 if (pubvar.xitem < pubvar.numWdLearn) {
                     pubvar.xitem++;

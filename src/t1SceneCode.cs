@@ -8,7 +8,7 @@ public class t1SceneCode : MonoBehaviour {
 	public string stringOfKeyin;
 	public Texture2D btnTexture;
 	
-	string xy1, xy2, xy3;
+	string btnTxt, answerAreaTxt;
 	pubvar helper = new pubvar();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum = 1;
@@ -90,8 +90,8 @@ public class t1SceneCode : MonoBehaviour {
 		guiStyle.fontSize = 32;
 		guiStyle.normal.textColor = pubvar.mycolor6;
 		
-		xy3 = pubvar.StrTable [35] + stringOfKeyin.Length + "/" + pubvar.xoopt1.Length + ")";
-		GUI.Label (new Rect (40, 160+170, pubvar.baseW, 32), xy3, guiStyle);
+		answerAreaTxt = pubvar.StrTable [35] + stringOfKeyin.Length + "/" + pubvar.xoopt1.Length + ")";
+		GUI.Label (new Rect (40, 160+170, pubvar.baseW, 32), answerAreaTxt, guiStyle);
 		GUI.Label (new Rect (730, 160+170, 100, 32), pubvar.StrTable[1] +
 		           myTimer.timeStr(pubvar.timeRemaining), guiStyle);
 
@@ -120,8 +120,8 @@ public class t1SceneCode : MonoBehaviour {
 			}
 		}
 		helper.showRightWrong (600, 550, testnum, guiStyle);
-		xy2 = helper.CngBtnTxt (testnum);
-		if (GUI.Button (new Rect (106, 625, 200, 50), xy2, guiStyle2)) {
+		btnTxt = helper.CngBtnTxt (testnum);
+		if (GUI.Button (new Rect (106, 625, 200, 50), btnTxt, guiStyle2)) {
 			if (!pubvar.xEnd && !pubvar.MyYNdiag){
 				pubvar.MyYNdiag = true;
 			}

@@ -8,7 +8,7 @@ public class t2SceneCode : MonoBehaviour {
 	public string stringOfKeyin;
 	public Texture2D btnTexture;
 
-	string xy1, xy2;
+	string btnTxt;
 	pubvar helper = new pubvar();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum = 2;
@@ -125,12 +125,12 @@ public class t2SceneCode : MonoBehaviour {
 		           myTimer.timeStr(pubvar.timeRemaining), guiStyle);
 
 		helper.showRightWrong (600, 500, testnum, guiStyle);
-		xy2 = helper.CngBtnTxt(testnum);
+		btnTxt = helper.CngBtnTxt(testnum);
 		
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
-		if (GUI.Button (new Rect (208, 625, 200, 50), xy2, guiStyle2)) {
+		if (GUI.Button (new Rect (208, 625, 200, 50), btnTxt, guiStyle2)) {
 			if (!pubvar.xEnd && !pubvar.MyYNdiag){
 				pubvar.MyYNdiag = true;
 			}

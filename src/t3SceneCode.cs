@@ -17,7 +17,7 @@ public class t3SceneCode : MonoBehaviour {
 	public string stringOfKeyin;
 	public Texture2D btnTexture;
 	
-	string xy1, xy2;
+	string btnTxt;
 	pubvar helper = new pubvar ();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum=3;
@@ -156,9 +156,9 @@ public class t3SceneCode : MonoBehaviour {
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
 		
-		xy2 = helper.CngBtnTxt (testnum);
+		btnTxt = helper.CngBtnTxt (testnum);
 
-		if (GUI.Button (new Rect (208, 625, 200, 50), xy2, guiStyle2) ) {
+		if (GUI.Button (new Rect (208, 625, 200, 50), btnTxt, guiStyle2) ) {
 			// While the test runs, the first press only raises the yes/no dialog. JmpNxtTstScn is
 			// still called on every press.
 			if (!(pubvar.xEnd) && !(pubvar.MyYNdiag))

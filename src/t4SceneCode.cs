@@ -18,7 +18,7 @@ public class t4SceneCode : MonoBehaviour {
 	public Texture2D btnTexture;
 	public bool xxflag ;
 	
-	string xy1, xy2;
+	string btnTxt;
 	pubvar helper = new pubvar ();
 	HHFtimer myTimer = new HHFtimer();
 	int testnum=4;
@@ -176,8 +176,8 @@ public class t4SceneCode : MonoBehaviour {
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
 		
-		xy2 = helper.CngBtnTxt (testnum);
-		if (GUI.Button (new Rect (208, 625, 200, 50), xy2, guiStyle2) ) {
+		btnTxt = helper.CngBtnTxt (testnum);
+		if (GUI.Button (new Rect (208, 625, 200, 50), btnTxt, guiStyle2) ) {
 			if (!(pubvar.xEnd) && !(pubvar.MyYNdiag))
 				pubvar.MyYNdiag = true;
 			helper.JmpNxtTstScn(testnum, guiStyle2);

@@ -19,8 +19,7 @@ public class t5SceneCode : MonoBehaviour
 
 	public string stringOfKeyin;
 	public Texture2D btnTexture;
-	private string xy1;
-	private string xy2;
+	private string btnTxt;
 	pubvar helper=new pubvar();
 	HHFtimer myTimer=new HHFtimer(); //宣告自已建的Timer
 	GUIStyle guiStyle=new GUIStyle();
@@ -197,10 +196,10 @@ public class t5SceneCode : MonoBehaviour
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;  
 		
-		xy2= helper.CngBtnTxt(testnum);
+		btnTxt= helper.CngBtnTxt(testnum);
 		
 
-		 if (GUI.Button(new Rect(208, 625, 200, 50), xy2 , guiStyle2)){
+		 if (GUI.Button(new Rect(208, 625, 200, 50), btnTxt , guiStyle2)){
 			 rePaintBtn();
 			 // The confirm flag is raised only while answering with no dialog open. JmpNxtTstScn
 			 // is called in both cases.
