@@ -153,32 +153,32 @@ public class t2SceneCode : MonoBehaviour {
 		pubvar.xoopt2 = pubvar.mydic.chnword [pubvar.myoptions[2]];
 		pubvar.xoopt3 = pubvar.mydic.chnword [pubvar.myoptions[3]];
 		pubvar.xoopt4 = pubvar.mydic.chnword [pubvar.myoptions[4]];
-		int xd = pubvar.xitem + xitembase;
-		pubvar.mypick.tx[xd]=pubvar.myoptions[5];
-		pubvar.mypick.pwid[xd]=pubvar.myoptions[0];
-		pubvar.mypick.myopt1num [xd] = pubvar.myoptions [1];
-		pubvar.mypick.myopt1 [xd] = pubvar.xoopt1;
-		pubvar.mypick.myopt2num [xd] = pubvar.myoptions [2];
-		pubvar.mypick.myopt2 [xd] = pubvar.xoopt2;
-		pubvar.mypick.myopt3num [xd] = pubvar.myoptions [3];
-		pubvar.mypick.myopt3 [xd] = pubvar.xoopt3;
-		pubvar.mypick.myopt4num [xd] = pubvar.myoptions [4];
-		pubvar.mypick.myopt4 [xd] = pubvar.xoopt4;
+		int itemNum = pubvar.xitem + xitembase;
+		pubvar.mypick.tx[itemNum]=pubvar.myoptions[5];
+		pubvar.mypick.pwid[itemNum]=pubvar.myoptions[0];
+		pubvar.mypick.myopt1num [itemNum] = pubvar.myoptions [1];
+		pubvar.mypick.myopt1 [itemNum] = pubvar.xoopt1;
+		pubvar.mypick.myopt2num [itemNum] = pubvar.myoptions [2];
+		pubvar.mypick.myopt2 [itemNum] = pubvar.xoopt2;
+		pubvar.mypick.myopt3num [itemNum] = pubvar.myoptions [3];
+		pubvar.mypick.myopt3 [itemNum] = pubvar.xoopt3;
+		pubvar.mypick.myopt4num [itemNum] = pubvar.myoptions [4];
+		pubvar.mypick.myopt4 [itemNum] = pubvar.xoopt4;
 	}
 	
 	void modifyoxs(int tt, int x1, string y1){
-		int xd = pubvar.xitem + xitembase;
+		int itemNum = pubvar.xitem + xitembase;
 		StopAllCoroutines();
 		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
 		if (pubvar.myoptions [0] == pubvar.myoptions [x1]) {
 			pubvar.oxs [0, tt]++;
-			pubvar.mypick.rightwrong [xd] = true;
+			pubvar.mypick.rightwrong [itemNum] = true;
 		} else {
 			pubvar.oxs [1, tt]++;
-			pubvar.mypick.rightwrong[xd] = false;
+			pubvar.mypick.rightwrong[itemNum] = false;
 		}
 		
-		pubvar.mypick.youranswer[xd]=x1.ToString();
+		pubvar.mypick.youranswer[itemNum]=x1.ToString();
 		
 		if (helper.GenItems(false,testnum)){ //English to chinese
 			X2test();

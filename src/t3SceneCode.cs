@@ -188,17 +188,17 @@ public class t3SceneCode : MonoBehaviour {
 		pubvar.xoopt3 = pubvar.mydic.chnword [pubvar.myoptions [3]];
 		pubvar.xoopt4 = pubvar.mydic.chnword [pubvar.myoptions [4]];
 
-		int xpt = pubvar.xitem + xitembase;
-		pubvar.mypick.tx[xpt] = pubvar.myoptions[5];
-		pubvar.mypick.pwid[xpt] = pubvar.myoptions[0];
-		pubvar.mypick.myopt1num[xpt] = pubvar.myoptions[1];
-		pubvar.mypick.myopt1[xpt] = pubvar.xoopt1;
-		pubvar.mypick.myopt2num[xpt] = pubvar.myoptions[2];
-		pubvar.mypick.myopt2[xpt] = pubvar.xoopt2;
-		pubvar.mypick.myopt3num[xpt] = pubvar.myoptions[3];
-		pubvar.mypick.myopt3[xpt] = pubvar.xoopt3;
-		pubvar.mypick.myopt4num[xpt] = pubvar.myoptions[4];
-		pubvar.mypick.myopt4[xpt] = pubvar.xoopt4;
+		int itemNum = pubvar.xitem + xitembase;
+		pubvar.mypick.tx[itemNum] = pubvar.myoptions[5];
+		pubvar.mypick.pwid[itemNum] = pubvar.myoptions[0];
+		pubvar.mypick.myopt1num[itemNum] = pubvar.myoptions[1];
+		pubvar.mypick.myopt1[itemNum] = pubvar.xoopt1;
+		pubvar.mypick.myopt2num[itemNum] = pubvar.myoptions[2];
+		pubvar.mypick.myopt2[itemNum] = pubvar.xoopt2;
+		pubvar.mypick.myopt3num[itemNum] = pubvar.myoptions[3];
+		pubvar.mypick.myopt3[itemNum] = pubvar.xoopt3;
+		pubvar.mypick.myopt4num[itemNum] = pubvar.myoptions[4];
+		pubvar.mypick.myopt4[itemNum] = pubvar.xoopt4;
 
 		// Playback starts after the item is recorded, so it always voices the new target.
 		helper.myCloseWin ();
@@ -208,7 +208,7 @@ public class t3SceneCode : MonoBehaviour {
 	void modifyoxs(int tt, int x1, string y1) {
 		
 		// This must be computed before GenItems moves on to the next item.
-		int xpt = pubvar.xitem + xitembase;
+		int itemNum = pubvar.xitem + xitembase;
 		
 		// Ends any pending PlaySingleSound wait before the next item starts its own.
 		StopAllCoroutines();
@@ -217,13 +217,13 @@ public class t3SceneCode : MonoBehaviour {
 		// is not compared.
 		if (pubvar.myoptions [0] == pubvar.myoptions [x1]) {
 			pubvar.oxs [0,tt]++;
-			pubvar.mypick.rightwrong[xpt] = true; 
+			pubvar.mypick.rightwrong[itemNum] = true; 
 		} else {
 			pubvar.oxs [1,tt]++;
-			pubvar.mypick.rightwrong[xpt] = false; 
+			pubvar.mypick.rightwrong[itemNum] = false; 
 		} 
 		// Stored as the option number "1" to "4", not the option text.
-		pubvar.mypick.youranswer[xpt] = x1.ToString();	
+		pubvar.mypick.youranswer[itemNum] = x1.ToString();	
 		if (helper.GenItems(false, testnum)) {
 			X3test ();		
 		} else {

@@ -216,17 +216,17 @@ public class t4SceneCode : MonoBehaviour {
 		if (pubvar.myoptions [4] == pubvar.myoptions [0]) 
 			pubvar.xoopt4 = pubvar.xtarget; else pubvar.xoopt4 = selectedfakestr [d++];
 
-		int xpt = pubvar.xitem + xitembase;
-		pubvar.mypick.tx[xpt] = pubvar.myoptions[5];
-		pubvar.mypick.pwid[xpt] = pubvar.myoptions[0];
-		pubvar.mypick.myopt1num[xpt] = pubvar.myoptions[1];
-		pubvar.mypick.myopt1[xpt] = pubvar.xoopt1;
-		pubvar.mypick.myopt2num[xpt] = pubvar.myoptions[2];
-		pubvar.mypick.myopt2[xpt] = pubvar.xoopt2;
-		pubvar.mypick.myopt3num[xpt] = pubvar.myoptions[3];
-		pubvar.mypick.myopt3[xpt] = pubvar.xoopt3;
-		pubvar.mypick.myopt4num[xpt] = pubvar.myoptions[4];
-		pubvar.mypick.myopt4[xpt] = pubvar.xoopt4;
+		int itemNum = pubvar.xitem + xitembase;
+		pubvar.mypick.tx[itemNum] = pubvar.myoptions[5];
+		pubvar.mypick.pwid[itemNum] = pubvar.myoptions[0];
+		pubvar.mypick.myopt1num[itemNum] = pubvar.myoptions[1];
+		pubvar.mypick.myopt1[itemNum] = pubvar.xoopt1;
+		pubvar.mypick.myopt2num[itemNum] = pubvar.myoptions[2];
+		pubvar.mypick.myopt2[itemNum] = pubvar.xoopt2;
+		pubvar.mypick.myopt3num[itemNum] = pubvar.myoptions[3];
+		pubvar.mypick.myopt3[itemNum] = pubvar.xoopt3;
+		pubvar.mypick.myopt4num[itemNum] = pubvar.myoptions[4];
+		pubvar.mypick.myopt4[itemNum] = pubvar.xoopt4;
 		
 		helper.myCloseWin ();
 		StartCoroutine (PlaySingleSound(0));
@@ -235,19 +235,19 @@ public class t4SceneCode : MonoBehaviour {
 
 	void modifyoxs(int tt, int x1, string y1) {
 
-		int xpt = pubvar.xitem + xitembase;
+		int itemNum = pubvar.xitem + xitembase;
 
 		StopAllCoroutines();		
 		foreach (AudioSource a in GetComponents<AudioSource>()) Destroy(a); // the stopped routines never reach their Destroy
 		// Judged by word id, not by the displayed spelling.
 		if (pubvar.myoptions[0] == pubvar.myoptions[x1] ) {
 			pubvar.oxs [0,tt]++;
-			pubvar.mypick.rightwrong[xpt] = true;  
+			pubvar.mypick.rightwrong[itemNum] = true;  
 		} else {
 			pubvar.oxs [1,tt]++;
-			pubvar.mypick.rightwrong[xpt] = false; 
+			pubvar.mypick.rightwrong[itemNum] = false; 
 		} 
-		pubvar.mypick.youranswer[xpt] = x1.ToString();
+		pubvar.mypick.youranswer[itemNum] = x1.ToString();
 		
 		if (helper.GenItems (false,testnum)) {
 			X4test ();

@@ -238,18 +238,18 @@ public class t6SceneCode : MonoBehaviour
 
 			// Uses the same row formula as modifyoxs, so the answer is saved beside the options
 			// stored here.
-			int tt=pubvar.xitem+xitembase;
-			pubvar.mypick.tx[tt]=pubvar.myoptions[5];
-			pubvar.mypick.pwid[tt]=pubvar.myoptions[0];
+			int itemNum=pubvar.xitem+xitembase;
+			pubvar.mypick.tx[itemNum]=pubvar.myoptions[5];
+			pubvar.mypick.pwid[itemNum]=pubvar.myoptions[0];
 			
-			pubvar.mypick.myopt1num[tt]=pubvar.myoptions[1];
-			pubvar.mypick.myopt1[tt]=pubvar.xoopt1;
-			pubvar.mypick.myopt2num[tt]=pubvar.myoptions[2];
-			pubvar.mypick.myopt2[tt]=pubvar.xoopt2;
-			pubvar.mypick.myopt3num[tt]=pubvar.myoptions[3];
-			pubvar.mypick.myopt3[tt]=pubvar.xoopt3;
-			pubvar.mypick.myopt4num[tt]=pubvar.myoptions[4];
-			pubvar.mypick.myopt4[tt]=pubvar.xoopt4;
+			pubvar.mypick.myopt1num[itemNum]=pubvar.myoptions[1];
+			pubvar.mypick.myopt1[itemNum]=pubvar.xoopt1;
+			pubvar.mypick.myopt2num[itemNum]=pubvar.myoptions[2];
+			pubvar.mypick.myopt2[itemNum]=pubvar.xoopt2;
+			pubvar.mypick.myopt3num[itemNum]=pubvar.myoptions[3];
+			pubvar.mypick.myopt3[itemNum]=pubvar.xoopt3;
+			pubvar.mypick.myopt4num[itemNum]=pubvar.myoptions[4];
+			pubvar.mypick.myopt4[itemNum]=pubvar.xoopt4;
 		
 		   	helper.myCloseWin();//關閉各種對話窗
 				
@@ -258,7 +258,7 @@ public class t6SceneCode : MonoBehaviour
 	}//end X6
 		
 	void modifyoxs(int tt,int x1,string y1){
-		int ff=pubvar.xitem+xitembase;
+		int itemNum=pubvar.xitem+xitembase;
 		
 		// Playback stops before the repaint, so a running Play4Sound cannot put a speaker icon on
 		// the next question's buttons after they are reset.
@@ -270,13 +270,13 @@ public class t6SceneCode : MonoBehaviour
 			// target.
 			if (pubvar.myoptions[0]==pubvar.myoptions[x1]){  //正確 //選2則是2234
 				pubvar.oxs[0,tt]+=1;
-				pubvar.mypick.rightwrong[ff]=true;   //--2 答案正確與否
+				pubvar.mypick.rightwrong[itemNum]=true;   //--2 答案正確與否
 			}else{  //錯誤
 				pubvar.oxs[1,tt]+=1;
-				pubvar.mypick.rightwrong[ff]=false;  //--2 答案正確與否
+				pubvar.mypick.rightwrong[itemNum]=false;  //--2 答案正確與否
 			}		
 			
-			pubvar.mypick.youranswer[ff]=x1.ToString();
+			pubvar.mypick.youranswer[itemNum]=x1.ToString();
 			
 			// When GenItems yields no further question, the test ends here rather than by the
 			// timer.
