@@ -293,18 +293,18 @@ public class t4SceneCode : MonoBehaviour {
 		k = 0;
 		for (int i=0; i<nn; i++) {
 			char c = n[i];
-			xi=(int)c;
-			if (xi<=122 && xi>=97) {
-				fakestr[k++] = n.Substring(0,i) + faketable[xi-97,1] + n.Substring(i+1,nn-i-1);
-				fakestr[k++] = n.Substring(0,i) + faketable[xi-97,2] + n.Substring(i+1,nn-i-1);
-				fakestr[k++] = n.Substring(0,i) + faketable[xi-97,3] + n.Substring(i+1,nn-i-1);
+			xi=c;
+			if (xi<='z' && xi>='a') {
+				fakestr[k++] = n.Substring(0,i) + faketable[xi-'a',1] + n.Substring(i+1,nn-i-1);
+				fakestr[k++] = n.Substring(0,i) + faketable[xi-'a',2] + n.Substring(i+1,nn-i-1);
+				fakestr[k++] = n.Substring(0,i) + faketable[xi-'a',3] + n.Substring(i+1,nn-i-1);
 			}
 			// Uppercase letters use the same row with the substitute uppercased, so "C" gives "K",
 			// "CH" and "CI".
-			if (xi <= 90 && xi >= 65) {
-				fakestr[k++] = n.Substring (0, i) + faketable [xi - 65, 1].ToUpper () + n.Substring (i + 1, nn - i - 1);
-				fakestr[k++] = n.Substring (0, i) + faketable [xi - 65, 2].ToUpper () + n.Substring (i + 1, nn - i - 1);
-				fakestr[k++] = n.Substring (0, i) + faketable [xi - 65, 3].ToUpper () + n.Substring (i + 1, nn - i - 1);
+			if (xi <= 'Z' && xi >= 'A') {
+				fakestr[k++] = n.Substring (0, i) + faketable [xi - 'A', 1].ToUpper () + n.Substring (i + 1, nn - i - 1);
+				fakestr[k++] = n.Substring (0, i) + faketable [xi - 'A', 2].ToUpper () + n.Substring (i + 1, nn - i - 1);
+				fakestr[k++] = n.Substring (0, i) + faketable [xi - 'A', 3].ToUpper () + n.Substring (i + 1, nn - i - 1);
 			}
 			// Letters add three variants at a time, so k stops at 9. Words with fewer than three
 			// letters leave later slots empty.

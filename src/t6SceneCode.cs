@@ -123,15 +123,15 @@ public class t6SceneCode : MonoBehaviour
 			  helper.ResetAllmyWin(0);
 	   }
 
-		int foourw=100;
+		int buttonWidth=100;
 		
 
 		GUI.Label(new Rect(35, 300, 65, 40), "1.", guiStyle);
-		if (GUI.Button(new Rect(80, 300, foourw, 50), btnTexture,testGUIskin.customStyles[2])){
+		if (GUI.Button(new Rect(80, 300, buttonWidth, 50), btnTexture,testGUIskin.customStyles[2])){
 			StartCoroutine(PlaySingleSound(1));
 		}
 
-		if ( GUI.Button(new Rect((foourw+85), 300, foourw, 50), "1",guiStyle2) || 
+		if ( GUI.Button(new Rect((buttonWidth+85), 300, buttonWidth, 50), "1",guiStyle2) || 
 		   (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha1||(e.keyCode==KeyCode.Keypad1))) )
 		{
 			
@@ -141,11 +141,11 @@ public class t6SceneCode : MonoBehaviour
 		}
 
 		GUI.Label(new Rect(35, 360, 65, 40), "2.", guiStyle);
-		if (GUI.Button(new Rect(80, 360, foourw, 50), btnTexture,testGUIskin.customStyles[3])){
+		if (GUI.Button(new Rect(80, 360, buttonWidth, 50), btnTexture,testGUIskin.customStyles[3])){
 			StartCoroutine(PlaySingleSound(2));//播放聲音
 		}
 
-		if ( GUI.Button(new Rect((foourw+85), 360, foourw, 50), "2",guiStyle2) || 
+		if ( GUI.Button(new Rect((buttonWidth+85), 360, buttonWidth, 50), "2",guiStyle2) || 
 		   (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha2||(e.keyCode==KeyCode.Keypad2))) )
 		{
 		
@@ -156,11 +156,11 @@ public class t6SceneCode : MonoBehaviour
 
 		
 		GUI.Label(new Rect(35, 420, 65, 40), "3.", guiStyle);
-		if (GUI.Button(new Rect(80, 420, foourw, 50), btnTexture,testGUIskin.customStyles[4])){
+		if (GUI.Button(new Rect(80, 420, buttonWidth, 50), btnTexture,testGUIskin.customStyles[4])){
 			StartCoroutine(PlaySingleSound(3));
 		}
  
-		if ( GUI.Button(new Rect((foourw+85), 420, foourw, 50), "3",guiStyle2) || 
+		if ( GUI.Button(new Rect((buttonWidth+85), 420, buttonWidth, 50), "3",guiStyle2) || 
 		   (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha3||(e.keyCode==KeyCode.Keypad3))) )
 		{
 			if (!pubvar.xEnd){
@@ -170,11 +170,11 @@ public class t6SceneCode : MonoBehaviour
 		
 		
 		GUI.Label(new Rect(35, 480, 65, 40), "4.", guiStyle);
-		if (GUI.Button(new Rect(80, 480, foourw, 50), btnTexture,testGUIskin.customStyles[5])){
+		if (GUI.Button(new Rect(80, 480, buttonWidth, 50), btnTexture,testGUIskin.customStyles[5])){
 			StartCoroutine(PlaySingleSound(4));
 		}
   
-		if ((GUI.Button(new Rect((foourw+85), 480, foourw, 50), "4",guiStyle2) || 
+		if ((GUI.Button(new Rect((buttonWidth+85), 480, buttonWidth, 50), "4",guiStyle2) || 
 		   (e.type == EventType.keyDown && (e.keyCode == KeyCode.Alpha4||(e.keyCode==KeyCode.Keypad4)))) )
 		{
 			
