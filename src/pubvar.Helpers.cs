@@ -125,14 +125,14 @@ public partial class pubvar {
     public static int dynamicfontsize(string xStr)
     {
         if (xStr == null) return 32;
-        int mytmp = xStr.Length;
-        if (mytmp < 30) return 32;
-        else if (mytmp >= 30 && mytmp < 43) return 30;
-        else if (mytmp >= 43 && mytmp < 70) return 28;
-        else if (mytmp >= 70 && mytmp < 80) return 26;
-        else if (mytmp >= 80 && mytmp < 110) return 24;
-        else if (mytmp >= 110 && mytmp < 180) return 20;
-        else if (mytmp >= 180 && mytmp < 240) return 16;
+        int length = xStr.Length;
+        if (length < 30) return 32;
+        else if (length >= 30 && length < 43) return 30;
+        else if (length >= 43 && length < 70) return 28;
+        else if (length >= 70 && length < 80) return 26;
+        else if (length >= 80 && length < 110) return 24;
+        else if (length >= 110 && length < 180) return 20;
+        else if (length >= 180 && length < 240) return 16;
         else return 14;
     }
     public static void LowTitle2(GUIStyle guiStyle)
@@ -157,22 +157,22 @@ public partial class pubvar {
         GUI.Label(new Rect(x, y, 250, 36), StrTable[45] + "<color=blue>" + xitem + "</color>" + StrTable[87], guiStyle);
     }
     /// <summary>
-    /// Draws nothing until an answer is stored at tmp. It leaves textColor set to mycolor6 on the
-    /// passed style.
+    /// Draws nothing until an answer is stored at itemNum. It leaves textColor set to mycolor6 on
+    /// the passed style.
     /// </summary>
-    public static void rightAndwrong(int x, int y, int testnum, int tmp, GUIStyle guiStyle)//Answer True or False
+    public static void rightAndwrong(int x, int y, int testnum, int itemNum, GUIStyle guiStyle)//Answer True or False
     {
         string show;
         string youranswer;
         int defaultFontSize = 36;
-        if (mypick.youranswer[tmp] != null)
+        if (mypick.youranswer[itemNum] != null)
         {
             guiStyle.fontSize = defaultFontSize;
             guiStyle.wordWrap = true;
             guiStyle.alignment = TextAnchor.UpperLeft;
             guiStyle.richText = true;
             show = StrTable[47];
-            if (mypick.rightwrong[tmp])
+            if (mypick.rightwrong[itemNum])
             {
                 show = show + "<color=blue>" + StrTable[48];
             }
@@ -188,14 +188,14 @@ public partial class pubvar {
                 guiStyle.normal.textColor = mycolor6;
                 // Takes the smaller of the two sizes, so whichever of the answer and the correct
                 // text is longer decides the size.
-                guiStyle.fontSize = dynamicfontsize(mypick.youranswer[tmp]) < dynamicfontsize(xoopt1) ? dynamicfontsize(mypick.youranswer[tmp]) : dynamicfontsize(xoopt1);
+                guiStyle.fontSize = dynamicfontsize(mypick.youranswer[itemNum]) < dynamicfontsize(xoopt1) ? dynamicfontsize(mypick.youranswer[itemNum]) : dynamicfontsize(xoopt1);
                 GUI.Label(new Rect(x + guiStyle.fontSize * 2, y + defaultFontSize + 10, baseW - (x + 40), guiStyle.fontSize), StrTable[50]
                     + "<color=blue>"
                     + xoopt1 + "</color>", guiStyle);
                 show = StrTable[51];
-                if (mypick.rightwrong[tmp])
+                if (mypick.rightwrong[itemNum])
                 {
-                    show = show + "<color=blue>" + mypick.youranswer[tmp] + "</color>";
+                    show = show + "<color=blue>" + mypick.youranswer[itemNum] + "</color>";
                 }
                 else
                 {
@@ -205,9 +205,8 @@ public partial class pubvar {
                     int xitemlen = 0;
                     int youitemlen = 0;
                     guiStyle.richText = true;
-                    youranswer = mypick.youranswer[tmp];
-                    string xoo = xoopt1;
-                    xitemlen = xoo.Length;
+                    youranswer = mypick.youranswer[itemNum];
+                    xitemlen = xoopt1.Length;
                     youitemlen = youranswer.Length;
 
                     // For example, correct "apple" and answer "apply" give
@@ -216,7 +215,7 @@ public partial class pubvar {
                     {
                         for (z = 0; z < xitemlen; z++)
                         {
-                            if (xoo[z] == youranswer[z])
+                            if (xoopt1[z] == youranswer[z])
                             {
                                 show = show + youranswer[z];
 
@@ -238,7 +237,7 @@ public partial class pubvar {
                     {
                         for (z = 0; z < youitemlen; z++)
                         {
-                            if (xoo[z] == youranswer[z])
+                            if (xoopt1[z] == youranswer[z])
                             {
                                 show = show + youranswer[z];
 
@@ -261,7 +260,7 @@ public partial class pubvar {
                     {
                         for (z = 0; z < xitemlen; z++)
                         {
-                            if (xoo[z] == youranswer[z])
+                            if (xoopt1[z] == youranswer[z])
                             {
                                 show = show + youranswer[z];
 
@@ -297,9 +296,9 @@ public partial class pubvar {
                 // In the other tests, the correct answer shown is the number in tx, and the whole
                 // answer is coloured at once.
                 guiStyle.normal.textColor = mycolor6;
-                show = show + StrTable[50] + "<color=blue>" + mypick.tx[tmp] + "</color>";
+                show = show + StrTable[50] + "<color=blue>" + mypick.tx[itemNum] + "</color>";
                 show = show + ", " + StrTable[51];
-                if (mypick.rightwrong[tmp])
+                if (mypick.rightwrong[itemNum])
                 {
                     show = show + "<color=blue>";
                 }
@@ -307,7 +306,7 @@ public partial class pubvar {
                 {
                     show = show + "<color=red>";
                 }
-                GUI.Label(new Rect(x, y, baseW, defaultFontSize), show + mypick.youranswer[tmp] + "</color>"
+                GUI.Label(new Rect(x, y, baseW, defaultFontSize), show + mypick.youranswer[itemNum] + "</color>"
                     , guiStyle);
             }
         }

@@ -166,9 +166,9 @@ public class t1SceneCode : MonoBehaviour {
 		}
 	}
 
-	private IEnumerator PlaySingleSound(int whx) {
+	private IEnumerator PlaySingleSound(int option) {
 		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
-		string soundFile = pubvar.mydic.fn [pubvar.myoptions [whx]];
+		string soundFile = pubvar.mydic.fn [pubvar.myoptions [option]];
 		yaudio.clip = (AudioClip)Resources.Load ("voices/" + soundFile);
 		yaudio.Play();
 		yield return new WaitForSeconds (yaudio.clip.length);

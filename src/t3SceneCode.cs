@@ -237,10 +237,10 @@ public class t3SceneCode : MonoBehaviour {
 	/// Each call adds its own AudioSource, so repeated presses can overlap. The clip comes from
 	/// Resources/voices/&lt;fn&gt;, and the source is destroyed once the clip length has elapsed.
 	/// </summary>
-	IEnumerator PlaySingleSound(int whx){
+	IEnumerator PlaySingleSound(int option){
 		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 		string soundFile;
-		soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
+		soundFile = pubvar.mydic.fn[pubvar.myoptions[option]];
 		yaudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 		yaudio.Play();
 		

@@ -257,10 +257,10 @@ public class t4SceneCode : MonoBehaviour {
 		}
 	
 	} //end
-	IEnumerator PlaySingleSound(int whx){
+	IEnumerator PlaySingleSound(int option){
 		AudioSource yaudio = gameObject.AddComponent<AudioSource>();
 		string soundFile;
-		soundFile = pubvar.mydic.fn[pubvar.myoptions[whx]];
+		soundFile = pubvar.mydic.fn[pubvar.myoptions[option]];
 		yaudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 		yaudio.Play();
 		

@@ -327,8 +327,8 @@ IEnumerator Play4Sound(){
 
 
 //英文單字播聲音  單播
-IEnumerator PlaySingleSound(int whx){
-			string soundFile=pubvar.mydic.fn[pubvar.myoptions[whx]];
+IEnumerator PlaySingleSound(int option){
+			string soundFile=pubvar.mydic.fn[pubvar.myoptions[option]];
 			// A fresh AudioSource per press lets a single replay sound over the four-clip
 			// sequence. It is removed when its clip ends.
 			AudioSource yaudio=gameObject.AddComponent<AudioSource>();
