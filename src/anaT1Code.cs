@@ -10,14 +10,12 @@ public class anaT1Code : MonoBehaviour {
     private GUIStyle guiStyle = new GUIStyle();
     private GUIStyle guiStyle2 = new GUIStyle();
     private GUIStyle guiStyle4 = new GUIStyle();
-    private static AudioClip mySound;
      public Texture2D specIcon;
     public Texture2D p2Texture;
     public Texture2D t1Icon;
     public Texture2D btn2Texture ;
     public string stringOfKeyin;
     public Texture2D btnTexture;
-    private AudioSource  xaudio;
     private string soundFile;
     private string btnTxt;
     private bool toggleErrOnly = true;

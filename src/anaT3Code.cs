@@ -17,7 +17,6 @@ public class anaT3Code : MonoBehaviour {
     public Texture2D btn2Texture ;
     public string stringOfKeyin;
     public Texture2D btnTexture;
-    private AudioSource  xaudio;
     private string soundFile;
     private string btnTxt;
     void Start(){

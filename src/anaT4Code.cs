@@ -13,8 +13,6 @@ public class anaT4Code : MonoBehaviour {
     public string stringOfKeyin;
     public Texture2D btnTexture;
     
-    private AudioSource xaudio;
-    
     private string soundFile;
     private string btnTxt;        
 
