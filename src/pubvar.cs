@@ -463,11 +463,7 @@ public partial class pubvar : MonoBehaviour
         }
         else
         {
-            int m = oxs[2, ttnum] / 60;
-            int s = oxs[2, ttnum] % 60;
-            string ts = m.ToString("00") + ":" + s.ToString("00");
-
-            return StrTable[2] + ts;
+            return StrTable[2] + xTimer.timeStr(oxs[2, ttnum]);
 
         }
     }
